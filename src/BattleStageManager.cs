@@ -1,0 +1,41 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+public class BattleStageManager : MonoBehaviour
+{
+
+    [SerializeField, HideInInspector]
+    private List<BattleStage> m_battleStages = new List<BattleStage>();
+
+    public BattleStage.Stage GetStage(int winCount, ref int startCount)
+    {
+        int starts = 0;
+        winCount = winCount < 0 ? 0 : winCount;
+        for (int i = 0; i < m_battleStages.Count; i++)
+        {
+            for (int s = 0; s < m_battleStages[i].stageCount; s++)
+            {
+                var stage = m_battleStages[i].GetStage(s);
+
+                if (winCount >= starts && winCount < starts + stage.starCount)
+                {
+                    startCount = winCount - starts;
+                    startCount = startCount + 1;
+
+                    return stage;
+                }
+                else if (i == m_battleStages.Count - 1 && s == m_battleStages[i].stageCount - 1)
+                {
+                    startCount = winCount - starts;
+                    startCount = startCount + 1;
+
+                    return stage;
+                }
+
+                starts += stage.starCount;
+            }
+        }
+        return null;
+    }
+
+}
