@@ -61,7 +61,7 @@ public class GunToAimTween : MonoBehaviour {
         }
 	}
 
-    public void Play(float setPlayTime, Camera setCamera, Transform setPoint, bool isAi)
+    public void Play(float setPlayTime, Camera setCamera, Transform setPoint, bool isAi = false)
     {
         isPlaying = true;
         time = Time.time;

@@ -11,8 +11,8 @@ using UnityEngine;
 
 public enum ShootingGameMode
 {
-    Single,
-    Double,
+    Levels, //one player plays a level against its goal
+    Battle, //the player plays rounds against the AI player
 }
 
 public enum ShootingGameGoalType
@@ -23,8 +23,8 @@ public enum ShootingGameGoalType
 
 public enum ShootingGameLimitType
 {
-    Infinitely, //characters will not disappear
-    Limited,    //characters will disappear after a time limit
+    Bullet, //the level ends when its bullets are used up
+    Time,   //the level ends when its time is up
 }
 
 public class GamingData
