@@ -38,6 +38,44 @@ public abstract class World
         Engine.Frames(2);
     }
 
+    protected static GameLevel Level1 { get { return Scenes.levelManager.GetGroup(0).GetLevel(0); } }
+
+    /// <summary>A one-level manager of its own, so that the level's saved data starts empty.</summary>
+    protected static GameLevel NewLevel(params object[] pairs)
+    {
+        GameLevel level = Scenes.Level("Custom", "m_bulletLimit", 3, "starScores", new[] { 10, 20, 28 }, "m_isUnlock", true);
+        Scenes.Data(level, pairs);
+        Scenes.LevelManager("Custom" + Engine.frameCount, new[] { level });
+        return level;
+    }
+
+    protected static readonly Vector3 Centre = new Vector3(540, 960, 0);
+
+    /// <summary>Presses, drags and holds until the aim is ready.</summary>
+    protected static void PressAndAim(Vector3 drag)
+    {
+        Input.MoveMouse(Centre);
+        Input.Press();
+        Engine.Frame();
+        Input.MoveMouse(Centre + drag);
+        Assert.True(Engine.RunUntil(() => Player.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim, 600));
+    }
+
+    /// <summary>Releases and runs until the player is back to waiting for the next bullet.</summary>
+    protected static void ReleaseAndLand()
+    {
+        Input.Release();
+        Engine.Frame();
+        Assert.True(Engine.RunUntil(() => Player.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Wait || !Player.enabled));
+    }
+
+    protected static string[] Played(AudioSource source)
+    {
+        return source.played.ConvertAll(c => c.name).ToArray();
+    }
+
+    protected static AudioSource GameAudio { get { return Cyvotor_AudioManager.inter.GetComponent<AudioSource>(); } }
+
     protected static ShootingPlayerController Player { get { return ShootingPlayerController.instance; } }
     protected static GameController Game { get { return GameController.instance; } }
 

@@ -193,8 +193,9 @@ public static class Scenes
         main.gameObject.AddComponent<ShootingMainCamera>();
         Camera gunCamera = Add<Camera>("GunCamera", view);
         gunCamera.cullingMask = 1 << 8;
-        Tween(gunCamera.gameObject, Cyvotor_TweenRuntime.TweenType.FieldOfView, Vector3.one * 45, Vector3.one * 45);
+        Tween(gunCamera.gameObject, Cyvotor_TweenRuntime.TweenType.FieldOfView, Vector3.one * 45, Vector3.one * 45).animationTime = 0.7f;
         player.breatheAudio = go.AddComponent<AudioSource>();
+        player.breatheAudio.clip = new AudioClip("Breathe");
         Data(player, "m_mainCamera", main, "m_gunCamera", gunCamera);
         player.gunControllerPrefab = gunPrefab;
         player.redDotPrefab = redDotPrefab;

@@ -46,6 +46,14 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj) { Engine.DestroyNow(obj); }
 
+        public static T[] FindObjectsOfType<T>(bool includeInactive = false) where T : Object
+        {
+            List<T> list = new List<T>();
+            foreach (Component c in Engine.AllComponents)
+                if (c is T t && !c.m_destroyed && !c.gameObject.isAsset && (includeInactive || c.gameObject.activeInHierarchy)) list.Add(t);
+            return list.ToArray();
+        }
+
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
