@@ -255,11 +255,6 @@ public class GameLevel : MonoBehaviour
         get { return m_maxWindIntensity; }
     }
 
-	/// <summary>
-	/// Key prefix used only by UnlockedAllLevels.
-	/// </summary>
-	string LevelUnlock = "LevelUnlock"; //Level Unlock
-
     //Get score by star level, you can fine that in the inspect
     public int GetStarScore(int star)
     {
@@ -406,12 +401,12 @@ public class GameLevel : MonoBehaviour
 
     //Unlock All Levels
 	public void UnlockedAllLevels(){
-		// Writes True for group IDs 0 to 6 and level positions 0 to 19, with LevelUnlock as the
-		// key prefix, and logs each key it writes.
+		// Writes True for group IDs 0 to 6 and level positions 0 to 19, under the keys that
+		// GetUnlock reads, and logs each key it writes.
 		int grpId = 0;
 		while (grpId < 7) {
 			for (int l = 0; l <= 19; l++) {
-				PlayerPrefs.SetString(LevelUnlock + "LevelUnlock:" + "GroupID" + grpId + "LevelID" + l, "True"); //Unlock Level
+				PlayerPrefs.SetString(m_levelManager.name + "LevelUnlock:" + "GroupID" + grpId + "LevelID" + l, "True"); //Unlock Level
 				Debug.Log("LevelUnlock:" + "GroupID " + grpId + "LevelID " + l);
 			}
 			grpId++;

@@ -160,7 +160,7 @@ public class PlayerDataManager : MonoBehaviour
             }
 
 
-            SetValidate(ref _energy, value);
+            SetValidate(ref _energy, value > maxEnergy ? maxEnergy : value);
 
             if (_energy > maxEnergy)
             {

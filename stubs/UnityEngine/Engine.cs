@@ -27,14 +27,16 @@ namespace UnityEngine
         public static int frameCount { get; private set; }
         public static string activeScene { get; private set; }
 
-        /// <summary>A fresh world: no objects, scenes, time or input; PlayerPrefs read again from their file.</summary>
+        /// <summary>A fresh world, as at a restart: no objects, scenes, time or input; PlayerPrefs saved and read again.</summary>
         public static void Reset()
         {
             foreach (GameObject go in s_objects) MarkDestroyed(go);
             s_objects.Clear(); s_components.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear();
             s_scenes.Clear();
             s_composing = 0; s_pendingScene = null; s_pendingAsync = null; activeScene = null; frameCount = 0;
-            Time.Reset(); Input.Reset(); Screen.Reset(); Application.Reset(); AI.NavMesh.Reset(); PlayerPrefs.Reload();
+            Time.Reset(); Input.Reset(); Screen.Reset(); Application.Reset(); AI.NavMesh.Reset();
+            PlayerPrefs.Save();
+            PlayerPrefs.Reload();
             RenderSettings.skybox = null; RenderTexture.active = null; ScreenCapture.requests.Clear();
             EventSystems.EventSystem.pointerOverUI = false;
         }
