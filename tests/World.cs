@@ -12,11 +12,15 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public abstract class World
+public abstract class World : IDisposable
 {
+    /// <summary>Exceptions that the scripts threw; Unity logs them and goes on, a test fails on them.</summary>
+    protected readonly System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
+
     protected World()
     {
         Engine.Reset();
+        Application.logMessageReceived += OnLog;
         foreach (Type type in typeof(GameController).Assembly.GetTypes())
         {
             if (type.ContainsGenericParameters) continue;
@@ -28,6 +32,17 @@ public abstract class World
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(1);
         Scenes.Register();
+    }
+
+    void OnLog(string message, string stack, LogType type)
+    {
+        if (type == LogType.Exception) exceptions.Add(message + "\n" + stack);
+    }
+
+    public virtual void Dispose()
+    {
+        Application.logMessageReceived -= OnLog;
+        Assert.Empty(exceptions);
     }
 
     /// <summary>Loads the level scene with the level to play, as the level list's play button does.</summary>

@@ -259,7 +259,7 @@ public static class Scenes
         controller.slider = Add<Slider>("Slider", controller.transform);
     }
 
-    static void LevelListScene()
+    public static void LevelListScene()
     {
         Transform canvas = Canvas();
         New("EventSystem").AddComponent<EventSystem>();
