@@ -120,8 +120,8 @@ public static class Hub
         arsenal.redDotRoot = Scenes.New("RedDots", arsenal.arsenalRoot).transform;
         arsenal.bulletRoot = Scenes.New("Bullets", arsenal.arsenalRoot).transform;
         arsenal.itemUIRoot = Scenes.New("Items", arsenal.transform, true).transform;
-        UI_Arsenal_ItemUI itemUI = Engine.Asset(Scenes.New("Item", null, true)).AddComponent<UI_Arsenal_ItemUI>();
-        itemUI.button = Scenes.Button("Button", itemUI.transform);
+        UI_Arsenal_ItemUI itemUI = Engine.Asset(Scenes.Button("Item", null).gameObject).AddComponent<UI_Arsenal_ItemUI>();
+        itemUI.button = itemUI.GetComponent<GUI_Button>();
         itemUI.iconImage = Scenes.Add<Image>("Icon", itemUI.transform);
         itemUI.statusText = Scenes.Label("Status", itemUI.transform);
         itemUI.lockUI = Scenes.New("Lock", itemUI.transform, true);

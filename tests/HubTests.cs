@@ -74,3 +74,184 @@ public class TabTests : HubWorld
         Assert.InRange(Hub.tips.transform.localScale.x, 0.4f, 0.6f);
     }
 }
+
+public class LevelListTests : HubWorld
+{
+    [Fact]
+    public void PagesAndIconsShowEachLevelAndPlayStartsTheShownOne()
+    {
+        Scenes.Level1.SetStar(2);
+        Scenes.Level1.UnlockNextLevel();
+        OpenHub();
+        UI_GameLevelListUI list = UI_GameLevelListUI.instance;
+        Assert.Equal(new Vector2(Screen.width - 600, 2400), list.levelGroupRoot.GetComponent<GridLayoutGroup>().cellSize);
+        UI_GameLevel_LevelIcon[] icons = list.GetComponentsInChildren<UI_GameLevel_LevelIcon>();
+        Assert.Equal(2, icons.Length);
+        Assert.Equal("1", icons[0].levelText.text);
+        Assert.Equal("Star2", icons[0].starLevel.sprite.name);
+        Assert.False(icons[1].starLevel.gameObject.activeSelf);
+        Assert.Equal("Level:2", list.levelName.text);
+        Assert.Equal("28", list.starScoreText[2].text);
+
+        Click(icons[0].GetComponent<GUI_Button>());
+        Assert.Equal("Level:1", list.levelName.text);
+        Click(list.playButton);
+        Engine.Frame();
+        Assert.Equal("Scene01", Engine.activeScene);
+        Assert.Same(Scenes.Level1, GameController.instance.gameLevel);
+    }
+
+    [Fact]
+    public void LockedIconsAreGreyedAndCannotBeShown()
+    {
+        OpenHub();
+        UI_GameLevelListUI list = UI_GameLevelListUI.instance;
+        UI_GameLevel_LevelIcon locked = list.GetComponentsInChildren<UI_GameLevel_LevelIcon>()[1];
+        Assert.True(locked.lockUI.activeSelf);
+        Assert.Equal("Cyvotor_ButtonGrayMaterial", locked.GetComponent<Image>().material.name);
+        Assert.Equal(Color.white, locked.GetComponentInChildren<Text>(true).color);
+        Click(locked.GetComponent<GUI_Button>());
+        Assert.Equal("Level:1", list.levelName.text);
+    }
+
+    [Fact]
+    public void LevelDataGroupsNamesAndMembership()
+    {
+        GameLevelManager manager = Scenes.levelManager;
+        Assert.True(manager.ContainsLevel(Scenes.Level1));
+        Assert.False(manager.ContainsLevel(Hub.battleLevel));
+        Assert.Equal(new[] { "Group1" }, manager.groupNames);
+        manager.AddGroup();
+        Assert.Equal(new[] { "Group1", "Unnamed" }, manager.groupNames);
+        Assert.Null(Scenes.Level1.GetNextLevel().GetNextLevel());
+        manager.RemoveGroup(manager.GetGroup(0));
+        Assert.Equal(1, manager.groupCount);
+        Assert.False(manager.ContainsLevel(Scenes.Level1));
+        Assert.Null(manager.GetGroup(1));
+    }
+
+    [Fact]
+    public void UnlockAllLevelsUnlocksEveryLevel()
+    {
+        GameLevel far = Hub.huntLevels.GetGroup(1).GetLevel(0);
+        far.LoadData();
+        Assert.False(far.isUnlock);
+        far.UnlockedAllLevels();
+        far.LoadData();
+        Assert.True(far.isUnlock);
+    }
+}
+
+public class ArsenalTests : HubWorld
+{
+    static UI_Arsenal_ItemUI[] Items() { return Hub.arsenal.itemUIRoot.GetComponentsInChildren<UI_Arsenal_ItemUI>(); }
+
+    [Fact]
+    public void PagesListItemsAndShowTheChosenOne()
+    {
+        OpenHub();
+        Hub.tabs.ShowUI(UI_ButtonTab.UIType.Arsenal);
+        Engine.Frame();
+        UI_Arsenal_ItemUI[] items = Items();
+        Assert.Equal(2, items.Length);
+        Assert.Equal("GunIcon", items[0].iconImage.sprite.name);
+        Assert.False(items[0].lockUI.activeSelf);
+        Assert.True(items[1].lockUI.activeSelf);
+        Assert.Equal("Lock", items[1].statusText.text);
+        Assert.Equal("Cyvotor_ButtonGrayMaterial", items[1].iconImage.material.name);
+        Assert.Equal("GUNS", Hub.arsenal.pageNameText.text);
+        Assert.Equal("GunModel(Clone)", Hub.arsenal.gunRoot.GetChild(0).name);
+        Assert.Equal("Power", Hub.arsenal.propertyValueName.text);
+        Assert.Equal("+20% in game!", Hub.arsenal.propertyValueText.text);
+
+        Click(Hub.arsenal.redDotsPageButton);
+        Engine.Frame();
+        Assert.Equal("RED DOTS", Hub.arsenal.pageNameText.text);
+        Assert.Single(Items());
+        Assert.Equal(Hub.arsenal.buttonShowColor, Hub.arsenal.redDotsPageButton.targetGraphic.color);
+        Assert.Equal(Hub.arsenal.buttonHideColor, Hub.arsenal.gunsPageButton.targetGraphic.color);
+    }
+
+    [Fact]
+    public void BuyTakesTheGoldOrShowsTheTipAndChooseEquipsForTheNextLevel()
+    {
+        PlayerDataManager.inter.gold = 300;
+        OpenHub();
+        Hub.tabs.ShowUI(UI_ButtonTab.UIType.Arsenal);
+        Engine.Frame();
+        Click(Items()[1].button);
+        Assert.True(Hub.arsenal.buyButton.gameObject.activeSelf);
+        Assert.Equal("500", Hub.arsenal.buyButton.GetComponentInChildren<Text>().text);
+        Click(Hub.arsenal.buyButton);
+        Assert.True(Hub.tips.gameObject.activeSelf);
+        Assert.Equal(300, PlayerDataManager.inter.gold);
+
+        PlayerDataManager.inter.gold = 600;
+        Click(Hub.arsenal.buyButton);
+        Assert.Equal(100, PlayerDataManager.inter.gold);
+        Assert.False(Hub.arsenal.buyButton.gameObject.activeSelf);
+        Assert.Equal("Choose", Hub.arsenal.chooseButton.GetComponentInChildren<Text>().text);
+        Assert.False(Items()[1].lockUI.activeSelf);
+        Assert.Equal(1, PlayerPrefs.GetInt("UnlockGun2"));
+
+        Click(Hub.arsenal.chooseButton);
+        Engine.Frame();
+        Assert.Equal("Eauipped", Hub.arsenal.chooseButton.GetComponentInChildren<Text>().text);
+        Assert.Equal("Eauipped", Items()[1].statusText.text);
+        Assert.Equal(1, PlayerPrefs.GetInt("PlayerChooseGunID"));
+        PlayLevel(Level1);
+        Assert.Equal("Gun2(Clone)", Player.gunController.name);
+    }
+}
+
+public class StoreTests : HubWorld
+{
+    class PaidStore : IAPManager
+    {
+        protected override bool Charge(string productId) { return true; }
+    }
+
+    static UI_Store_ItemUI[] Rows()
+    {
+        OpenHub();
+        Hub.tabs.ShowUI(UI_ButtonTab.UIType.Store);
+        Engine.Frame();
+        return Hub.store.GetComponentsInChildren<UI_Store_ItemUI>();
+    }
+
+    [Fact]
+    public void RowsShowPriceNameAndCountAndCoinPricesBuyBoosters()
+    {
+        PlayerDataManager.inter.gold = 300;
+        UI_Store_ItemUI[] rows = Rows();
+        Assert.Equal("$0.99", rows[0].price.text);
+        Assert.False(rows[0].buyIcon.gameObject.activeSelf);
+        Assert.Equal("Coins", rows[0].itemName.text);
+        Assert.Equal("X3000", rows[0].getCount.text);
+        Assert.Equal("250", rows[1].price.text);
+        Assert.True(rows[1].buyIcon.gameObject.activeSelf);
+        Assert.Equal(new Vector2(14, 0), rows[1].price.rectTransform.anchoredPosition);
+
+        Click(rows[1].buyButton);
+        Assert.Equal(50, PlayerDataManager.inter.gold);
+        Assert.Equal(3, PlayerPrefs.GetInt("BoosterCountClearWind"));
+        Assert.Equal("Purchase success!", Hub.tips.text.text);
+        Click(rows[1].buyButton);
+        Assert.Equal(50, PlayerDataManager.inter.gold);
+        Assert.Equal("Your Coin is insufficient!", Hub.tips.text.text);
+    }
+
+    [Fact]
+    public void MoneyItemsGoToTheBillingStandInWhichAnswersUnpaid()
+    {
+        UI_Store_ItemUI[] rows = Rows();
+        Click(rows[0].buyButton);
+        Assert.Equal("Failed Purchase!", Hub.tips.text.text);
+        Assert.Equal(0, PlayerDataManager.inter.gold);
+
+        new GameObject("PaidStore").AddComponent<PaidStore>();
+        Click(rows[0].buyButton);
+        Assert.Equal("Successful Purchase!", Hub.tips.text.text);
+        Assert.Equal(3000, PlayerDataManager.inter.gold);
+    }
+}

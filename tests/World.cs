@@ -53,7 +53,7 @@ public abstract class World : IDisposable
         Engine.Frames(2);
     }
 
-    protected static GameLevel Level1 { get { return Scenes.levelManager.GetGroup(0).GetLevel(0); } }
+    protected static GameLevel Level1 { get { return Scenes.Level1; } }
 
     /// <summary>A one-level manager of its own, so that the level's saved data starts empty.</summary>
     protected static GameLevel NewLevel(params object[] pairs)

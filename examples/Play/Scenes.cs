@@ -22,6 +22,7 @@ public static class Scenes
     public static ShootingRedDot redDotPrefab;
     public static ShootingBullet bulletPrefab;
     public static ShootingTargetSetting targetPrefab;
+    public static GameLevel Level1 { get { return levelManager.GetGroup(0).GetLevel(0); } }
 
     /// <summary>Makes the assets and registers every scene; the level scene is "Scene01", the score levels' default.</summary>
     public static void Register()
