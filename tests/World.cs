@@ -1,11 +1,13 @@
 /*
  * Each test starts in a fresh world, as a fresh run of the game would: the engine stand-in reset,
- * the game's statics back to their first values, PlayerPrefs of its own, Random seeded, and the
- * start's assets and scenes registered. Tests run one at a time, as the engine is one world.
+ * the game's statics back to their first values (empty lists, defaults elsewhere), PlayerPrefs of
+ * its own, Random seeded, and the start's assets and scenes registered. Tests run one at a time,
+ * as the engine is one world.
  */
 using System;
 using System.IO;
 using System.Reflection;
+using DigitalRuby.SoundManagerNamespace;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -25,9 +27,13 @@ public abstract class World : IDisposable
         {
             if (type.ContainsGenericParameters) continue;
             foreach (FieldInfo f in type.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic))
-                if (!f.IsLiteral && !f.IsInitOnly) f.SetValue(null, null);
-            type.TypeInitializer?.Invoke(null, null);
+            {
+                if (f.IsLiteral || f.IsInitOnly) continue;
+                bool fresh = f.FieldType.IsValueType || (typeof(System.Collections.IList).IsAssignableFrom(f.FieldType) && !f.FieldType.IsArray);
+                f.SetValue(null, fresh ? Activator.CreateInstance(f.FieldType) : null);
+            }
         }
+        SoundManager.MusicVolume = SoundManager.SoundVolume = 1;
         PlayerPrefs.folder = Path.Combine(Path.GetTempPath(), "UnityShootingTests");
         PlayerPrefs.DeleteAll();
         UnityEngine.Random.InitState(1);
@@ -42,7 +48,7 @@ public abstract class World : IDisposable
     public virtual void Dispose()
     {
         Application.logMessageReceived -= OnLog;
-        Assert.Empty(exceptions);
+        Assert.True(exceptions.Count == 0, string.Join("\n", exceptions));
     }
 
     /// <summary>Loads the level scene with the level to play, as the level list's play button does.</summary>
