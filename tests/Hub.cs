@@ -38,6 +38,7 @@ public static class Hub
             Scenes.Data(stages, "m_battleStages", new List<BattleStage> { league });
             battleLevel = Scenes.Level("Battle", "m_gameMode", ShootingGameMode.Battle, "m_sceneName", "Battle",
                 "m_targetSetting", Scenes.RingTargetSetting("BattleTarget", Cyvotor_TweenRuntime.TweenType.LocalPosition));
+            Scenes.LevelManager("BattleLevels", new[] { battleLevel });
 
             foreach (ShootingItem item in new ShootingItem[] { Scenes.gunPrefab, Scenes.redDotPrefab, Scenes.bulletPrefab })
             {
