@@ -30,11 +30,11 @@ public class RoundTargetRenderer : MonoBehaviour
 
 		if (meshFilter == null)
 		{
-			meshFilter = gameObject.AddComponent<MeshFilter>();
+			meshFilter = GetComponent<MeshFilter>();
 		}
 		if (meshRenderer == null)
 		{
-			meshRenderer = gameObject.AddComponent<MeshRenderer>();
+			meshRenderer = GetComponent<MeshRenderer>();
 		}
 
 		List<Vector3> verticesList = new List<Vector3>();

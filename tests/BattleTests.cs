@@ -199,6 +199,9 @@ public class BattleLevelTests : BattleWorld
             {
                 Assert.True(Engine.RunUntil(() => Player.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim));
                 Assert.False(redDotUI.ui.activeSelf);
+                Engine.Frame();
+                Vector2[] uv = Player.redDot.lens.GetComponent<MeshFilter>().mesh.uv;
+                Assert.Equal(0.5f, (uv[0].x + uv[1].x) / 2, 3);
                 Assert.Equal(hud.aiPlayerUI.transform.position, hud.currentPlayerFlash.position);
             }
         });

@@ -156,7 +156,7 @@ public static class Scenes
         gun.hand = New("Hand", go.transform).transform;
         gun.fireAudio = Sound("Fire");
         gun.loadBulletAudio = Sound("LoadBullet");
-        go.AddComponent<GunToAimTween>();
+        Data(go.AddComponent<GunToAimTween>(), "m_startPosition", new Vector3(-1, 1, 0), "m_startDistance", 0.5f, "m_positionSize", 0.3f);
         Cyvotor_Tools.SetLayer(go, 8);
         return gun;
     }
@@ -173,6 +173,7 @@ public static class Scenes
         quad.triangles = new[] { 0, 1, 2, 2, 1, 3 };
         redDot.lens.gameObject.AddComponent<MeshFilter>().sharedMesh = quad;
         redDot.lens.transform.localScale = Vector3.one * 0.05f;
+        redDot.lens.transform.localEulerAngles = new Vector3(-90, 0, 0);
         redDot.lensMast = Add<MeshRenderer>("LensMast", go.transform);
         Tween(redDot.lensMast.gameObject, Cyvotor_TweenRuntime.TweenType.LocalScale, Vector3.one, Vector3.zero).animationTime = 0.7f;
         redDot.zoom.value = 50;
