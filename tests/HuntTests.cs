@@ -59,10 +59,8 @@ public class KillLevelTests : World
     public void AKillLevelNeedsAWalkableAreaAndCharacterAreas(bool walkable, bool areas, string error)
     {
         HuntScene.Register(walkable, areas);
-        string logged = null;
-        Application.logMessageReceived += (message, stack, type) => { if (type == LogType.Error) logged = message; };
         PlayLevel(HuntScene.KillLevel(new[] { 1, 2, 3 }, HuntScene.deer, null, HuntScene.deer, 2));
-        Assert.Equal(error, logged);
+        Assert.Equal(new[] { error }, errors);
         Assert.False(GameController.instance.gameObject.activeSelf);
         Assert.Empty(Characters());
     }

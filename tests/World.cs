@@ -18,6 +18,8 @@ public abstract class World : IDisposable
 {
     /// <summary>Exceptions that the scripts threw; Unity logs them and goes on, a test fails on them.</summary>
     protected readonly System.Collections.Generic.List<string> exceptions = new System.Collections.Generic.List<string>();
+    /// <summary>Errors that the scripts logged.</summary>
+    protected readonly System.Collections.Generic.List<string> errors = new System.Collections.Generic.List<string>();
 
     protected World()
     {
@@ -43,6 +45,7 @@ public abstract class World : IDisposable
     void OnLog(string message, string stack, LogType type)
     {
         if (type == LogType.Exception) exceptions.Add(message + "\n" + stack);
+        if (type == LogType.Error) errors.Add(message);
     }
 
     public virtual void Dispose()

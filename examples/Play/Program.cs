@@ -45,11 +45,19 @@ public static class Program
             Console.WriteLine("Reward coins " + Scenes.rewardCoinText.text + ", exp " + Scenes.rewardExpText.text + "; gold " + PlayerDataManager.inter.gold);
             Scenes.completeUI.mainButton.onClick.Invoke();
         }
+        else if (!Scenes.loseUI.gameObject.activeSelf)
+        {
+            Console.WriteLine("The level goes on: " + (GameController.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount) + " bullets left");
+            return;
+        }
         else
         {
             Console.WriteLine("Level lost: " + GameController.instance.gamingData.gameScore + "/" + GameController.instance.gameLevel.GetStarScore(1) + " needed for one star");
             Scenes.loseUI.mainButton.onClick.Invoke();
         }
+        GameLevel next = GameController.instance.gameLevel.GetNextLevel();
+        next.LoadData();
+        Console.WriteLine("Second level unlocked: " + next.isUnlock);
 
         Engine.RunUntil(() => Engine.activeScene == "Level");
         Engine.Frames(2);

@@ -451,17 +451,14 @@ namespace UnityEngine
         static float s_timeScale = 1;
         public static float time { get; private set; }
         public static float deltaTime { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static float timeScale { get { return s_timeScale; } set { s_timeScale = value < 0 ? 0 : value; } }
-        public static int frameCount { get { return Engine.frameCount; } }
 
-        internal static void Reset() { time = deltaTime = unscaledTime = 0; s_timeScale = 1; }
+        internal static void Reset() { time = deltaTime = 0; s_timeScale = 1; }
 
         internal static void Advance()
         {
             deltaTime = Engine.frameTime * s_timeScale;
             time += deltaTime;
-            unscaledTime += Engine.frameTime;
         }
     }
 
@@ -547,7 +544,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Application.Log(message?.ToString(), "", LogType.Log); }
-        public static void LogWarning(object message) { Application.Log(message?.ToString(), "", LogType.Warning); }
         public static void LogError(object message) { Application.Log(message?.ToString(), "", LogType.Error); }
         public static void LogException(Exception e) { Application.Log(e.GetType().Name + ": " + e.Message, e.StackTrace, LogType.Exception); }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }

@@ -264,7 +264,7 @@ namespace UnityEngine
     }
 
     public enum Space { World, Self }
-    public enum KeyCode { None = 0, Space = 32, Escape = 27, Return = 13 }
+    public enum KeyCode { None = 0, Space = 32 }
     public sealed class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
     public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
     public enum NetworkReachability { NotReachable, ReachableViaCarrierDataNetwork, ReachableViaLocalAreaNetwork }

@@ -62,11 +62,6 @@ namespace UnityEngine
         public int height { get { return m_height; } }
     }
 
-    public sealed class Texture2D : Texture
-    {
-        public Texture2D(int width, int height) { m_width = width; m_height = height; }
-    }
-
     public sealed class RenderTexture : Texture
     {
         public static RenderTexture active { get; set; }

@@ -125,8 +125,6 @@ namespace UnityEngine.UI
     {
         [SerializeField] private float m_minValue = 0, m_maxValue = 1, m_value;
 
-        public float minValue { get { return m_minValue; } set { m_minValue = value; } }
-        public float maxValue { get { return m_maxValue; } set { m_maxValue = value; } }
         public float value { get { return m_value; } set { m_value = Mathf.Clamp(value, m_minValue, m_maxValue); } }
     }
 
