@@ -21,7 +21,7 @@ namespace UnityEngine
         static readonly Dictionary<string, Action> s_scenes = new Dictionary<string, Action>();
         static readonly Dictionary<KeyValuePair<Type, string>, MethodInfo> s_methods = new Dictionary<KeyValuePair<Type, string>, MethodInfo>();
         static int s_composing;
-        static string s_pendingScene;
+        static string s_pendingScene, s_pendingName;
         static AsyncOperation s_pendingAsync;
 
         public static int frameCount { get; private set; }
@@ -33,7 +33,7 @@ namespace UnityEngine
             foreach (GameObject go in s_objects) MarkDestroyed(go);
             s_objects.Clear(); s_components.Clear(); s_coroutines.Clear(); s_invokes.Clear(); s_destroys.Clear();
             s_scenes.Clear();
-            s_composing = 0; s_pendingScene = null; s_pendingAsync = null; activeScene = null; frameCount = 0;
+            s_composing = 0; s_pendingScene = s_pendingName = null; s_pendingAsync = null; activeScene = null; frameCount = 0;
             Time.Reset(); Input.Reset(); Screen.Reset(); Application.Reset(); AI.NavMesh.Reset();
             PlayerPrefs.Save();
             PlayerPrefs.Reload();
@@ -130,8 +130,6 @@ namespace UnityEngine
                 if (op != null) { op.progress = 1; op.isDone = true; }
             }
         }
-
-        static string s_pendingName;
 
         internal static void RequestScene(string name) { s_pendingScene = name; }
 
