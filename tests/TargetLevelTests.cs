@@ -84,6 +84,7 @@ public class TargetLevelTests : World
         front.isPuncture = true;
         front.isHitDestroy = true;
         front.destroyAudio = Scenes.Sound("Destroy");
+        setting.GetComponentInChildren<ShootingTarget>(true).bulletHoles = Scenes.Prefab("Hole");
         PlayLevel(NewLevel("m_targetSetting", setting));
 
         PressAndAim(Vector3.zero);
@@ -93,6 +94,8 @@ public class TargetLevelTests : World
         Assert.Equal("X20", Scenes.gameUI.hitScoreText.text);
         Assert.False(Game.targetSetting.GetComponentsInChildren<ShootingTarget>(true).First(t => t.name == "Front").gameObject.activeSelf);
         Assert.Contains("Destroy", Played(GameAudio));
+        Transform hole = Game.targetSetting.GetComponentsInChildren<ShootingTarget>().Single().transform.Find("Hole(Clone)");
+        Assert.Equal(new Vector3(0, 0, Game.targetSetting.transform.position.z - 0.012f), hole.position, new VectorNear());
     }
 }
 
