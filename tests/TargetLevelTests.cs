@@ -14,7 +14,7 @@ public class TargetLevelTests : World
         Vector3 gunStart = gun.localPosition;
         UI_RedDotUI redDotUI = Player.GetComponentInChildren<UI_RedDotUI>(true);
 
-        Input.MoveMouse(Centre);
+        Input.MoveMouse(Program.centre);
         Input.Press();
         Engine.Frame();
         Assert.Equal(Status.ToAim, Player.gamingStatus);

@@ -73,25 +73,9 @@ public abstract class World : IDisposable
         return level;
     }
 
-    protected static readonly Vector3 Centre = new Vector3(540, 960, 0);
+    protected static void PressAndAim(Vector3 drag) { Assert.True(Program.PressAndAim(drag)); }
 
-    /// <summary>Presses, drags and holds until the aim is ready.</summary>
-    protected static void PressAndAim(Vector3 drag)
-    {
-        Input.MoveMouse(Centre);
-        Input.Press();
-        Engine.Frame();
-        Input.MoveMouse(Centre + drag);
-        Assert.True(Engine.RunUntil(() => Player.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim, 600));
-    }
-
-    /// <summary>Releases and runs until the player is back to waiting for the next bullet.</summary>
-    protected static void ReleaseAndLand()
-    {
-        Input.Release();
-        Engine.Frame();
-        Assert.True(Engine.RunUntil(() => Player.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Wait || !Player.enabled));
-    }
+    protected static void ReleaseAndLand() { Assert.True(Program.ReleaseAndLand()); }
 
     protected static string[] Played(AudioSource source)
     {

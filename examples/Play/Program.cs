@@ -72,12 +72,25 @@ public static class Program
         if (!Engine.RunUntil(() => player.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Wait && player.enabled
             && GameController.instance.gameStatus == GameController.GameStatus.Gaming, 1200))
             return false;
-        Vector3 centre = new Vector3(Screen.width / 2, Screen.height / 2, 0);
+        return PressAndAim(drag) && ReleaseAndLand();
+    }
+
+    public static Vector3 centre { get { return new Vector3(Screen.width / 2, Screen.height / 2, 0); } }
+
+    /// <summary>Presses, drags by the given pixels and holds until the aim is ready.</summary>
+    public static bool PressAndAim(Vector3 drag)
+    {
         Input.MoveMouse(centre);
         Input.Press();
         Engine.Frame();
         Input.MoveMouse(centre + drag);
-        Engine.RunUntil(() => player.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim);
+        return Engine.RunUntil(() => ShootingPlayerController.instance.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Aim, 600);
+    }
+
+    /// <summary>Releases and runs until the player waits for the next bullet, or no longer plays.</summary>
+    public static bool ReleaseAndLand()
+    {
+        ShootingPlayerController player = ShootingPlayerController.instance;
         Input.Release();
         Engine.Frame();
         return Engine.RunUntil(() => player.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Wait || !player.enabled);
