@@ -1,6 +1,7 @@
 /*
  * Plays its tweens over animationTime while enabled: a camera's field of view, a local position, a
- * local scale or the alpha of the graphics below it, once, looping or ping-pong.
+ * local scale or the alpha of the graphics below it, once, looping or ping-pong. A tween played
+ * once stops at its end, so that a value set after it stays.
  */
 using System.Collections.Generic;
 using UnityEngine;
@@ -41,6 +42,10 @@ public class Cyvotor_TweenRuntime : MonoBehaviour
     {
         time += Time.deltaTime;
         PlayAtTime(time);
+        if (playType == PlayType.Once && time >= animationTime)
+        {
+            enabled = false;
+        }
     }
 
     public void Play()

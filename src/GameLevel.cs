@@ -12,7 +12,7 @@ using UnityEngine;
 //This class will catch data from the Auto setup game level manager
 public class GameLevel : MonoBehaviour
 {
-    //The game mode is single player or two player
+    //The game mode is Levels (the player alone) or Battle (against the AI player)
     [SerializeField]
     [HideInInspector]
     private ShootingGameMode m_gameMode;
@@ -22,7 +22,7 @@ public class GameLevel : MonoBehaviour
         get { return m_gameMode; }
     }
 
-    //The limit type is infinitely or limited
+    //The limit type is Bullet (a bullet limit) or Time (a time limit)
     [SerializeField]
     [HideInInspector]
     private ShootingGameLimitType m_limitType;

@@ -216,7 +216,7 @@ public class PlayerDataManager : MonoBehaviour
     {
         get
         {
-            int[] levelData = new int[3];
+            int[] levelData = new int[] { 0, exp, 0 };
             while (true)
             {
                 int needExp = 300 + levelData[0] * levelData[0] * 50;

@@ -58,6 +58,7 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
                 if (PlayerDataManager.inter.gold >= data.price)
                 {
                     PlayerDataManager.inter.gold -= data.price;
+                    data.booster.Load();
                     data.booster.ChangeCount(data.count);
                     Cyvotor_ComponentSingletonObject<UI_TipsUI>.instance.Show("Purchase success!");
                 }

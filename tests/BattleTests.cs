@@ -4,50 +4,10 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-/*
- * The battle level's scene, beside the start's: the start's level scene with the battle HUD and
- * the battle part of the complete screen.
- */
 public abstract class BattleWorld : HubWorld
 {
-    protected static UI_Game_BattleUI hud;
-    protected static UI_Game_BattleCompleteUI result;
-
-    protected BattleWorld()
-    {
-        Engine.RegisterScene("Battle", () =>
-        {
-            Scenes.LevelScene();
-            hud = Scenes.gameUI.battleUI.AddComponent<UI_Game_BattleUI>();
-            Transform players = Scenes.New("Players", hud.transform, true).transform;
-            hud.mPlayerUI = PlayerUI("Me", players);
-            hud.aiPlayerUI = PlayerUI("AI", players);
-            hud.currentPlayerFlash = Scenes.New("Current", hud.transform, true).transform;
-            hud.setText = Scenes.Label("Set", hud.transform);
-            hud.setTime = Scenes.Label("SetTime", hud.transform);
-            hud.roundText = Scenes.Label("Round", hud.transform);
-            Scenes.Tween(hud.roundText.gameObject, Cyvotor_TweenRuntime.TweenType.LocalScale, Vector3.zero, Vector3.one);
-
-            result = Scenes.completeUI.battleUI.AddComponent<UI_Game_BattleCompleteUI>();
-            result.mPlayerUI = PlayerUI("Me", result.transform);
-            result.oPlayerUI = PlayerUI("Opponent", result.transform);
-            result.mPlayerUI.transform.position = new Vector3(-300, 0, 0);
-            result.oPlayerUI.transform.position = new Vector3(300, 0, 0);
-            result.titleText = Scenes.Label("Title", result.transform);
-            result.scoreText = Scenes.Label("Score", result.transform);
-            result.flash = Scenes.New("Flash", result.transform, true);
-            result.winUI = Scenes.New("Win", result.transform, true);
-        });
-    }
-
-    static UI_Game_BattlePlayerUI PlayerUI(string name, Transform parent)
-    {
-        UI_Game_BattlePlayerUI ui = Scenes.Add<UI_Game_BattlePlayerUI>(name, parent);
-        ui.playerNameText = Scenes.Label("Name", ui.transform);
-        ui.scoreText = Scenes.Label("Score", ui.transform);
-        ui.trophys = new[] { Scenes.Add<Image>("Trophy1", ui.transform), Scenes.Add<Image>("Trophy2", ui.transform), Scenes.Add<Image>("Trophy3", ui.transform) };
-        return ui;
-    }
+    protected static UI_Game_BattleUI hud { get { return Scenes.battleHUD; } }
+    protected static UI_Game_BattleCompleteUI result { get { return Scenes.battleResult; } }
 
     /// <summary>Plays the battle to its end: my shots at the centre, the AI's as it takes them; calls back after each shot.</summary>
     protected static List<KeyValuePair<ShootingPlayer, int>> PlayBattle(System.Action afterShot = null, float drag = 0)
@@ -79,19 +39,19 @@ public class BattleScreenTests : BattleWorld
         PlayerDataManager.inter.winCount = wins - 1;
         PlayerDataManager.inter.winCount = wins;
         OpenHub();
-        Hub.tabs.ShowUI(UI_ButtonTab.UIType.Battle);
+        Scenes.tabs.ShowUI(UI_ButtonTab.UIType.Battle);
         Engine.Frame();
-        Assert.Equal(stage, Hub.battle.stageName.text);
-        Assert.Equal(stage, Hub.battle.stageImage.sprite.name);
+        Assert.Equal(stage, Scenes.battle.stageName.text);
+        Assert.Equal(stage, Scenes.battle.stageImage.sprite.name);
         Assert.Equal(wins, PlayerDataManager.inter.preWinCount);
         if (litStars < 0)
         {
-            Assert.True(Hub.battle.starCountText.gameObject.activeSelf);
-            Assert.Equal("X2", Hub.battle.starCountText.text);
+            Assert.True(Scenes.battle.starCountText.gameObject.activeSelf);
+            Assert.Equal("X2", Scenes.battle.starCountText.text);
             return;
         }
-        Assert.False(Hub.battle.starCountText.gameObject.activeSelf);
-        string[] materials = Hub.battle.starRoot.GetComponentsInChildren<Image>().Select(i => i.material == null ? "lit" : i.material.name).ToArray();
+        Assert.False(Scenes.battle.starCountText.gameObject.activeSelf);
+        string[] materials = Scenes.battle.starRoot.GetComponentsInChildren<Image>().Select(i => i.material == null ? "lit" : i.material.name).ToArray();
         Assert.Equal(new[] { "lit", "lit", "Cyvotor_ButtonGrayMaterial" }, materials);
     }
 
@@ -99,29 +59,29 @@ public class BattleScreenTests : BattleWorld
     public void MatchmakingFindsAnOpponentAndLoadsTheBattle()
     {
         OpenHub();
-        Hub.tabs.ShowUI(UI_ButtonTab.UIType.Battle);
+        Scenes.tabs.ShowUI(UI_ButtonTab.UIType.Battle);
         Engine.Frame();
         Application.internetReachability = NetworkReachability.NotReachable;
-        Click(Hub.battle.battleButton);
-        Assert.Equal(UI_BattleUI.BattleStatus.Wait, Hub.battle.status);
+        Click(Scenes.battle.battleButton);
+        Assert.Equal(UI_BattleUI.BattleStatus.Wait, Scenes.battle.status);
 
         Application.internetReachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-        Click(Hub.battle.battleButton);
-        Assert.Same(Hub.battleLevel, GameController.gameLevelPrefab);
+        Click(Scenes.battle.battleButton);
+        Assert.Same(Scenes.battleLevel, GameController.gameLevelPrefab);
         Engine.Frames(2);
-        Assert.Equal(UI_BattleUI.BattleStatus.MatchPlayer, Hub.battle.status);
-        Assert.True(Hub.battle.matchUI.matchingUI.activeSelf);
-        Assert.Equal("Me", Hub.battle.matchUI.mPlayerName.text);
-        Click(Hub.battle.cancelConnectButton);
+        Assert.Equal(UI_BattleUI.BattleStatus.MatchPlayer, Scenes.battle.status);
+        Assert.True(Scenes.battle.matchUI.matchingUI.activeSelf);
+        Assert.Equal("Me", Scenes.battle.matchUI.mPlayerName.text);
+        Click(Scenes.battle.cancelConnectButton);
         Engine.Run(8);
-        Assert.Equal(UI_BattleUI.BattleStatus.Wait, Hub.battle.status);
+        Assert.Equal(UI_BattleUI.BattleStatus.Wait, Scenes.battle.status);
 
-        Click(Hub.battle.battleButton);
+        Click(Scenes.battle.battleButton);
         Engine.Run(1.1f);
-        Assert.Equal("00:01", Hub.battle.matchUI.matchTimeText.text);
-        Assert.True(Engine.RunUntil(() => Hub.battle.status == UI_BattleUI.BattleStatus.Matched, 6 * 60));
-        Assert.False(Hub.battle.matchUI.matchingUI.activeSelf);
-        Assert.Equal(GameController.oPlayer.playerName, Hub.battle.matchUI.oPlayerName.text);
+        Assert.Equal("00:01", Scenes.battle.matchUI.matchTimeText.text);
+        Assert.True(Engine.RunUntil(() => Scenes.battle.status == UI_BattleUI.BattleStatus.Matched, 6 * 60));
+        Assert.False(Scenes.battle.matchUI.matchingUI.activeSelf);
+        Assert.Equal(GameController.oPlayer.playerName, Scenes.battle.matchUI.oPlayerName.text);
         Assert.True(Engine.RunUntil(() => Engine.activeScene == "Battle", 70));
         Assert.InRange(Time.time, 10.9f, 16.2f);
     }
@@ -129,20 +89,11 @@ public class BattleScreenTests : BattleWorld
     [Fact]
     public void RankingListsFiftySampleRows()
     {
-        UI_StageRankingUI ranking = null;
-        Engine.Compose(() =>
-        {
-            ranking = Scenes.Add<UI_StageRankingUI>("Ranking", Scenes.Canvas());
-            ranking.battleStageManager = Hub.stages;
-            ranking.itemRoot = Scenes.New("Rows", ranking.transform, true).transform;
-            UI_StageRanking_ItemUI row = Engine.Asset(Scenes.New("Row", null, true)).AddComponent<UI_StageRanking_ItemUI>();
-            row.rankText = Scenes.Label("Rank", row.transform);
-            row.nameText = Scenes.Label("Name", row.transform);
-            row.stageText = Scenes.Label("Stage", row.transform);
-            row.starCountText = Scenes.Label("Stars", row.transform);
-            ranking.itemUI = row;
-        });
+        OpenHub();
+        Scenes.tabs.ShowUI(UI_ButtonTab.UIType.Battle);
+        Click(Scenes.battle.transform.Find("RankingButton").GetComponent<Button>());
         Engine.Frame();
+        UI_StageRankingUI ranking = Scenes.ranking;
         UI_StageRanking_ItemUI[] rows = ranking.itemRoot.GetComponentsInChildren<UI_StageRanking_ItemUI>();
         Assert.Equal(50, rows.Length);
         Assert.Equal(new[] { "NO.1", "TestPlayer:1", "Gold", "X55" }, new[] { rows[0].rankText.text, rows[0].nameText.text, rows[0].stageText.text, rows[0].starCountText.text });
@@ -159,8 +110,8 @@ public class BattleLevelTests : BattleWorld
     public void TurnsAlternateAndAfterTwelveShotsTheRoundDecidesTheBattle(int levelID, float drag, bool win)
     {
         PlayerDataManager.inter.winCount = 1;
-        Hub.battleLevel.levelID = levelID;
-        PlayLevel(Hub.battleLevel);
+        Scenes.battleLevel.levelID = levelID;
+        PlayLevel(Scenes.battleLevel);
         Assert.Same(GameController.mPlayer, Game.gamingData.currentPlayer);
         List<KeyValuePair<ShootingPlayer, int>> shots = PlayBattle(null, drag);
         Assert.Equal(12, shots.Count);
@@ -181,7 +132,7 @@ public class BattleLevelTests : BattleWorld
     [Fact]
     public void TheHudShowsBothScoresTheTurnAndTheShotsLeft()
     {
-        PlayLevel(Hub.battleLevel);
+        PlayLevel(Scenes.battleLevel);
         Assert.Equal("Me", hud.mPlayerUI.playerNameText.text);
         Assert.True(Scenes.gameUI.battleUI.activeSelf);
         Assert.False(Scenes.gameUI.pauseButton.gameObject.activeSelf);
@@ -213,7 +164,7 @@ public class BattleLevelTests : BattleWorld
     [Fact]
     public void TheResultShowsBothNamesTheRoundWinsAndTheWinner()
     {
-        PlayLevel(Hub.battleLevel);
+        PlayLevel(Scenes.battleLevel);
         PlayBattle();
         Engine.Run(1.1f);
         Assert.True(Scenes.completeUI.battleUI.activeSelf);

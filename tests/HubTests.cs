@@ -5,11 +5,6 @@ using Xunit;
 
 public abstract class HubWorld : World
 {
-    protected HubWorld()
-    {
-        Hub.Register();
-    }
-
     protected static void OpenHub()
     {
         Engine.LoadScene("Level");
@@ -26,8 +21,8 @@ public class TabTests : HubWorld
     {
         OpenHub();
         Assert.True(Shown(UI_GameLevelListUI.instance));
-        Assert.False(Shown(Hub.hunt) || Shown(Hub.battle) || Shown(Hub.arsenal) || Shown(Hub.store));
-        UI_ButtonTab levelTab = Hub.tabs.buttons[0], huntTab = Hub.tabs.buttons[1];
+        Assert.False(Shown(Scenes.hunt) || Shown(Scenes.battle) || Shown(Scenes.arsenal) || Shown(Scenes.store));
+        UI_ButtonTab levelTab = Scenes.tabs.buttons[0], huntTab = Scenes.tabs.buttons[1];
         Assert.Equal(levelTab.highlightColor, levelTab.GetComponent<Image>().color);
         Assert.Equal(1, levelTab.transform.Find("Name").GetComponent<Text>().color.a);
         Assert.Equal(new Vector3(-70, 0, 0), levelTab.transform.Find("Icon").localPosition);
@@ -35,15 +30,15 @@ public class TabTests : HubWorld
         Assert.Equal(Vector3.one * 0.7f, huntTab.transform.Find("Icon").localScale);
 
         Click(huntTab.GetComponent<GUI_Button>());
-        Assert.True(Shown(Hub.hunt));
+        Assert.True(Shown(Scenes.hunt));
         Assert.False(Shown(UI_GameLevelListUI.instance));
         Assert.Equal(huntTab.highlightColor, huntTab.GetComponent<Image>().color);
         Assert.Equal(levelTab.standardColor, levelTab.GetComponent<Image>().color);
 
-        Click(Hub.tabs.buttons[3].GetComponent<GUI_Button>());
-        Assert.True(Shown(Hub.arsenal));
-        Assert.True(Hub.arsenal.arsenalRoot.gameObject.activeSelf);
-        Assert.False(Shown(Hub.hunt));
+        Click(Scenes.tabs.buttons[3].GetComponent<GUI_Button>());
+        Assert.True(Shown(Scenes.arsenal));
+        Assert.True(Scenes.arsenal.arsenalRoot.gameObject.activeSelf);
+        Assert.False(Shown(Scenes.hunt));
     }
 
     [Fact]
@@ -51,27 +46,27 @@ public class TabTests : HubWorld
     {
         PlayerDataManager.inter.gold = 1234;
         OpenHub();
-        Assert.Equal("1234", Hub.top.goldText.text);
-        Assert.Equal("1", Hub.top.levelText.text);
-        Assert.Equal("0/300", Hub.top.expText.text);
-        Click(Hub.top.moreCoinButton);
-        Assert.Equal(UI_ButtonTab.UIType.Store, Hub.tabs.currentButtonID);
-        Assert.True(Hub.store.gameObject.activeSelf);
+        Assert.Equal("1234", Scenes.top.goldText.text);
+        Assert.Equal("1", Scenes.top.levelText.text);
+        Assert.Equal("0/300", Scenes.top.expText.text);
+        Click(Scenes.top.moreCoinButton);
+        Assert.Equal(UI_ButtonTab.UIType.Store, Scenes.tabs.currentButtonID);
+        Assert.True(Scenes.store.gameObject.activeSelf);
         Engine.Frame();
-        Assert.Equal(2, Hub.store.GetComponentsInChildren<UI_Store_ItemUI>().Length);
+        Assert.Equal(5, Scenes.store.GetComponentsInChildren<UI_Store_ItemUI>().Length);
     }
 
     [Fact]
     public void TipsStartHiddenAndShowTheirTextWithTheTween()
     {
         OpenHub();
-        Assert.False(Hub.tips.gameObject.activeSelf);
-        Hub.tips.Show("Hello");
-        Assert.True(Hub.tips.gameObject.activeSelf);
-        Assert.Equal("Hello", Hub.tips.text.text);
-        Assert.Equal(Vector3.zero, Hub.tips.transform.localScale);
+        Assert.False(Scenes.tips.gameObject.activeSelf);
+        Scenes.tips.Show("Hello");
+        Assert.True(Scenes.tips.gameObject.activeSelf);
+        Assert.Equal("Hello", Scenes.tips.text.text);
+        Assert.Equal(Vector3.zero, Scenes.tips.transform.localScale);
         Engine.Run(0.5f);
-        Assert.InRange(Hub.tips.transform.localScale.x, 0.4f, 0.6f);
+        Assert.InRange(Scenes.tips.transform.localScale.x, 0.4f, 0.6f);
     }
 }
 
@@ -86,7 +81,8 @@ public class LevelListTests : HubWorld
         UI_GameLevelListUI list = UI_GameLevelListUI.instance;
         Assert.Equal(new Vector2(Screen.width - 600, 2400), list.levelGroupRoot.GetComponent<GridLayoutGroup>().cellSize);
         UI_GameLevel_LevelIcon[] icons = list.GetComponentsInChildren<UI_GameLevel_LevelIcon>();
-        Assert.Equal(2, icons.Length);
+        Assert.Equal(5, icons.Length);
+        Assert.Equal(2, list.levelGroupRoot.childCount);
         Assert.Equal("1", icons[0].levelText.text);
         Assert.Equal("Star2", icons[0].starLevel.sprite.name);
         Assert.False(icons[1].starLevel.gameObject.activeSelf);
@@ -118,22 +114,24 @@ public class LevelListTests : HubWorld
     public void LevelDataGroupsNamesAndMembership()
     {
         GameLevelManager manager = Scenes.levelManager;
-        Assert.True(manager.ContainsLevel(Scenes.Level1));
-        Assert.False(manager.ContainsLevel(Hub.battleLevel));
-        Assert.Equal(new[] { "Group1" }, manager.groupNames);
+        GameLevel first = Scenes.Level1;
+        Assert.True(manager.ContainsLevel(first));
+        Assert.False(manager.ContainsLevel(Scenes.battleLevel));
+        Assert.Equal(new[] { "Group1", "Group2" }, manager.groupNames);
         manager.AddGroup();
-        Assert.Equal(new[] { "Group1", "Unnamed" }, manager.groupNames);
-        Assert.Null(Scenes.Level1.GetNextLevel().GetNextLevel());
+        Assert.Equal(new[] { "Group1", "Group2", "Unnamed" }, manager.groupNames);
+        Assert.Same(manager.GetGroup(1).GetLevel(0), manager.GetGroup(0).GetLevel(2).GetNextLevel());
+        Assert.Null(manager.GetGroup(1).GetLevel(1).GetNextLevel());
         manager.RemoveGroup(manager.GetGroup(0));
-        Assert.Equal(1, manager.groupCount);
-        Assert.False(manager.ContainsLevel(Scenes.Level1));
-        Assert.Null(manager.GetGroup(1));
+        Assert.Equal(2, manager.groupCount);
+        Assert.False(manager.ContainsLevel(first));
+        Assert.Null(manager.GetGroup(2));
     }
 
     [Fact]
     public void UnlockAllLevelsUnlocksEveryLevel()
     {
-        GameLevel far = Hub.huntLevels.GetGroup(1).GetLevel(0);
+        GameLevel far = Scenes.huntLevels.GetGroup(1).GetLevel(0);
         far.LoadData();
         Assert.False(far.isUnlock);
         far.UnlockedAllLevels();
@@ -144,13 +142,13 @@ public class LevelListTests : HubWorld
 
 public class ArsenalTests : HubWorld
 {
-    static UI_Arsenal_ItemUI[] Items() { return Hub.arsenal.itemUIRoot.GetComponentsInChildren<UI_Arsenal_ItemUI>(); }
+    static UI_Arsenal_ItemUI[] Items() { return Scenes.arsenal.itemUIRoot.GetComponentsInChildren<UI_Arsenal_ItemUI>(); }
 
     [Fact]
     public void PagesListItemsAndShowTheChosenOne()
     {
         OpenHub();
-        Hub.tabs.ShowUI(UI_ButtonTab.UIType.Arsenal);
+        Scenes.tabs.ShowUI(UI_ButtonTab.UIType.Arsenal);
         Engine.Frame();
         UI_Arsenal_ItemUI[] items = Items();
         Assert.Equal(2, items.Length);
@@ -159,17 +157,17 @@ public class ArsenalTests : HubWorld
         Assert.True(items[1].lockUI.activeSelf);
         Assert.Equal("Lock", items[1].statusText.text);
         Assert.Equal("Cyvotor_ButtonGrayMaterial", items[1].iconImage.material.name);
-        Assert.Equal("GUNS", Hub.arsenal.pageNameText.text);
-        Assert.Equal("GunModel(Clone)", Hub.arsenal.gunRoot.GetChild(0).name);
-        Assert.Equal("Power", Hub.arsenal.propertyValueName.text);
-        Assert.Equal("+20% in game!", Hub.arsenal.propertyValueText.text);
+        Assert.Equal("GUNS", Scenes.arsenal.pageNameText.text);
+        Assert.Equal("GunModel(Clone)", Scenes.arsenal.gunRoot.GetChild(0).name);
+        Assert.Equal("Power", Scenes.arsenal.propertyValueName.text);
+        Assert.Equal("+20% in game!", Scenes.arsenal.propertyValueText.text);
 
-        Click(Hub.arsenal.redDotsPageButton);
+        Click(Scenes.arsenal.redDotsPageButton);
         Engine.Frame();
-        Assert.Equal("RED DOTS", Hub.arsenal.pageNameText.text);
+        Assert.Equal("RED DOTS", Scenes.arsenal.pageNameText.text);
         Assert.Single(Items());
-        Assert.Equal(Hub.arsenal.buttonShowColor, Hub.arsenal.redDotsPageButton.targetGraphic.color);
-        Assert.Equal(Hub.arsenal.buttonHideColor, Hub.arsenal.gunsPageButton.targetGraphic.color);
+        Assert.Equal(Scenes.arsenal.buttonShowColor, Scenes.arsenal.redDotsPageButton.targetGraphic.color);
+        Assert.Equal(Scenes.arsenal.buttonHideColor, Scenes.arsenal.gunsPageButton.targetGraphic.color);
     }
 
     [Fact]
@@ -177,26 +175,26 @@ public class ArsenalTests : HubWorld
     {
         PlayerDataManager.inter.gold = 300;
         OpenHub();
-        Hub.tabs.ShowUI(UI_ButtonTab.UIType.Arsenal);
+        Scenes.tabs.ShowUI(UI_ButtonTab.UIType.Arsenal);
         Engine.Frame();
         Click(Items()[1].button);
-        Assert.True(Hub.arsenal.buyButton.gameObject.activeSelf);
-        Assert.Equal("500", Hub.arsenal.buyButton.GetComponentInChildren<Text>().text);
-        Click(Hub.arsenal.buyButton);
-        Assert.True(Hub.tips.gameObject.activeSelf);
+        Assert.True(Scenes.arsenal.buyButton.gameObject.activeSelf);
+        Assert.Equal("500", Scenes.arsenal.buyButton.GetComponentInChildren<Text>().text);
+        Click(Scenes.arsenal.buyButton);
+        Assert.True(Scenes.tips.gameObject.activeSelf);
         Assert.Equal(300, PlayerDataManager.inter.gold);
 
         PlayerDataManager.inter.gold = 600;
-        Click(Hub.arsenal.buyButton);
+        Click(Scenes.arsenal.buyButton);
         Assert.Equal(100, PlayerDataManager.inter.gold);
-        Assert.False(Hub.arsenal.buyButton.gameObject.activeSelf);
-        Assert.Equal("Choose", Hub.arsenal.chooseButton.GetComponentInChildren<Text>().text);
+        Assert.False(Scenes.arsenal.buyButton.gameObject.activeSelf);
+        Assert.Equal("Choose", Scenes.arsenal.chooseButton.GetComponentInChildren<Text>().text);
         Assert.False(Items()[1].lockUI.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("UnlockGun2"));
 
-        Click(Hub.arsenal.chooseButton);
+        Click(Scenes.arsenal.chooseButton);
         Engine.Frame();
-        Assert.Equal("Eauipped", Hub.arsenal.chooseButton.GetComponentInChildren<Text>().text);
+        Assert.Equal("Eauipped", Scenes.arsenal.chooseButton.GetComponentInChildren<Text>().text);
         Assert.Equal("Eauipped", Items()[1].statusText.text);
         Assert.Equal(1, PlayerPrefs.GetInt("PlayerChooseGunID"));
         PlayLevel(Level1);
@@ -214,9 +212,9 @@ public class StoreTests : HubWorld
     static UI_Store_ItemUI[] Rows()
     {
         OpenHub();
-        Hub.tabs.ShowUI(UI_ButtonTab.UIType.Store);
+        Scenes.tabs.ShowUI(UI_ButtonTab.UIType.Store);
         Engine.Frame();
-        return Hub.store.GetComponentsInChildren<UI_Store_ItemUI>();
+        return Scenes.store.GetComponentsInChildren<UI_Store_ItemUI>();
     }
 
     [Fact]
@@ -228,17 +226,20 @@ public class StoreTests : HubWorld
         Assert.False(rows[0].buyIcon.gameObject.activeSelf);
         Assert.Equal("Coins", rows[0].itemName.text);
         Assert.Equal("X3000", rows[0].getCount.text);
-        Assert.Equal("250", rows[1].price.text);
-        Assert.True(rows[1].buyIcon.gameObject.activeSelf);
-        Assert.Equal(new Vector2(14, 0), rows[1].price.rectTransform.anchoredPosition);
+        Assert.Equal("250", rows[2].price.text);
+        Assert.True(rows[2].buyIcon.gameObject.activeSelf);
+        Assert.Equal(new Vector2(14, 0), rows[2].price.rectTransform.anchoredPosition);
+        Assert.Same(Scenes.boosters[0].icon, rows[2].icon.sprite);
 
-        Click(rows[1].buyButton);
+        // The count saved before, as after a restart, is added to.
+        PlayerPrefs.SetInt("BoosterCountClearWind", 4);
+        Click(rows[2].buyButton);
         Assert.Equal(50, PlayerDataManager.inter.gold);
-        Assert.Equal(3, PlayerPrefs.GetInt("BoosterCountClearWind"));
-        Assert.Equal("Purchase success!", Hub.tips.text.text);
-        Click(rows[1].buyButton);
+        Assert.Equal(7, PlayerPrefs.GetInt("BoosterCountClearWind"));
+        Assert.Equal("Purchase success!", Scenes.tips.text.text);
+        Click(rows[2].buyButton);
         Assert.Equal(50, PlayerDataManager.inter.gold);
-        Assert.Equal("Your Coin is insufficient!", Hub.tips.text.text);
+        Assert.Equal("Your Coin is insufficient!", Scenes.tips.text.text);
     }
 
     [Fact]
@@ -246,12 +247,12 @@ public class StoreTests : HubWorld
     {
         UI_Store_ItemUI[] rows = Rows();
         Click(rows[0].buyButton);
-        Assert.Equal("Failed Purchase!", Hub.tips.text.text);
+        Assert.Equal("Failed Purchase!", Scenes.tips.text.text);
         Assert.Equal(0, PlayerDataManager.inter.gold);
 
         new GameObject("PaidStore").AddComponent<PaidStore>();
         Click(rows[0].buyButton);
-        Assert.Equal("Successful Purchase!", Hub.tips.text.text);
+        Assert.Equal("Successful Purchase!", Scenes.tips.text.text);
         Assert.Equal(3000, PlayerDataManager.inter.gold);
     }
 }

@@ -9,39 +9,39 @@ public class HuntScreenTests : HubWorld
     [Fact]
     public void ShowListsGroupsAndTheLevelsOfTheLastUnlockedOnesGroup()
     {
-        GameLevel first = Hub.huntLevels.GetGroup(0).GetLevel(0);
+        GameLevel first = Scenes.huntLevels.GetGroup(0).GetLevel(0);
         first.SetStar(2);
         OpenHub();
-        Hub.tabs.ShowUI(UI_ButtonTab.UIType.Hunt);
-        Assert.Equal(2, Hub.hunt.groupRoot.GetComponentsInChildren<UI_Hunt_GroupUI>().Length);
-        UI_Hunt_LevelUI[] levels = Hub.hunt.levelRoot.GetComponentsInChildren<UI_Hunt_LevelUI>();
+        Scenes.tabs.ShowUI(UI_ButtonTab.UIType.Hunt);
+        Assert.Equal(2, Scenes.hunt.groupRoot.GetComponentsInChildren<UI_Hunt_GroupUI>().Length);
+        UI_Hunt_LevelUI[] levels = Scenes.hunt.levelRoot.GetComponentsInChildren<UI_Hunt_LevelUI>();
         Assert.Equal(new[] { "Level:1", "Level:2" }, levels.Select(l => l.levelText.text).ToArray());
         Assert.Equal("2Stars", levels[0].starImage.sprite.name);
         Assert.True(levels[1].lockUI.activeSelf);
         Assert.Equal("Cyvotor_ButtonGrayMaterial", levels[1].starImage.material.name);
-        Assert.Equal("ComingSoon", Hub.hunt.levelRoot.GetChild(Hub.hunt.levelRoot.childCount - 1).name);
-        Assert.True(Hub.hunt.unlockUI.activeSelf);
-        Assert.Equal("Head Kill", Hub.hunt.killText.text);
-        Assert.Equal(new[] { "1", "2", "3" }, Hub.hunt.starTexts.Select(t => t.text).ToArray());
-        Assert.Equal("Level:1", Hub.hunt.levelText.text);
+        Assert.Equal("ComingSoon", Scenes.hunt.levelRoot.GetChild(Scenes.hunt.levelRoot.childCount - 1).name);
+        Assert.True(Scenes.hunt.unlockUI.activeSelf);
+        Assert.Equal("Head Kill", Scenes.hunt.killText.text);
+        Assert.Equal(new[] { "1", "2", "3" }, Scenes.hunt.starTexts.Select(t => t.text).ToArray());
+        Assert.Equal("Level:1", Scenes.hunt.levelText.text);
 
         Click(levels[1].GetComponent<GUI_Button>());
-        Assert.True(Hub.hunt.lockUI.activeSelf);
-        Assert.Equal("Need to unlock the 1th training camp", Hub.hunt.lockText.text);
-        Assert.Equal("Kill", Hub.hunt.killText.text);
+        Assert.True(Scenes.hunt.lockUI.activeSelf);
+        Assert.Equal("Need to unlock the 1th training camp", Scenes.hunt.lockText.text);
+        Assert.Equal("Kill", Scenes.hunt.killText.text);
 
-        Click(Hub.hunt.groupRoot.GetComponentsInChildren<GUI_Button>()[1]);
+        Click(Scenes.hunt.groupRoot.GetComponentsInChildren<GUI_Button>()[1]);
         Assert.False(levels[1].gameObject.activeSelf);
         Assert.Equal("Level:3", levels[0].levelText.text);
         Click(levels[0].GetComponent<GUI_Button>());
-        Assert.Equal("Not yet unlocked", Hub.hunt.lockText.text);
+        Assert.Equal("Not yet unlocked", Scenes.hunt.lockText.text);
 
         first.UnlockNextLevel();
-        Click(Hub.hunt.groupRoot.GetComponentsInChildren<GUI_Button>()[0]);
+        Click(Scenes.hunt.groupRoot.GetComponentsInChildren<GUI_Button>()[0]);
         Assert.Equal(new Color(0, 0, 0, 0.4f), levels[1].starImage.color);
         Assert.Equal("1Star", levels[1].starImage.sprite.name);
         Click(levels[0].GetComponent<GUI_Button>());
-        Click(Hub.hunt.playButton);
+        Click(Scenes.hunt.playButton);
         Engine.Frame();
         Assert.Equal("Load", Engine.activeScene);
         Assert.Same(first, GameController.gameLevelPrefab);
@@ -53,13 +53,28 @@ public class KillLevelTests : World
 {
     static ShootingCharacters[] Characters() { return Object.FindObjectsOfType<ShootingCharacters>(true); }
 
+    /// <summary>A kill level of its own on the deer: its star kills, its fixed organ when given, and the spawns.</summary>
+    static GameLevel KillLevel(int[] starScores, ShootingOrganTargetType? organ, params object[] spawns)
+    {
+        GameLevel level = Scenes.KillLevel("Kill", Scenes.deer, organ, "m_isUnlock", true, "starScores", starScores, "m_spawnDatas", Scenes.Spawns(spawns));
+        Scenes.LevelManager("KillLevels", new[] { level });
+        return level;
+    }
+
     [Theory]
     [InlineData(false, true, "No NavMesh!Unable to play!")]
     [InlineData(true, false, "No ShootingCharactersArea!Unable to play!")]
     public void AKillLevelNeedsAWalkableAreaAndCharacterAreas(bool walkable, bool areas, string error)
     {
-        HuntScene.Register(walkable, areas);
-        PlayLevel(HuntScene.KillLevel(new[] { 1, 2, 3 }, HuntScene.deer, null, HuntScene.deer, 2));
+        // The walkable ground of a hunt played before goes with its scene.
+        if (!walkable) PlayLevel(Scenes.huntLevels.GetGroup(0).GetLevel(0));
+        Engine.RegisterScene("Scene02", () =>
+        {
+            Scenes.LevelScene();
+            if (walkable) Scenes.Walkable();
+            if (areas) Scenes.CharacterAreas();
+        });
+        PlayLevel(KillLevel(new[] { 1, 2, 3 }, null, Scenes.deer, 2));
         Assert.Equal(new[] { error }, errors);
         Assert.False(GameController.instance.gameObject.activeSelf);
         Assert.Empty(Characters());
@@ -68,8 +83,7 @@ public class KillLevelTests : World
     [Fact]
     public void CharactersSpawnInLiveAreasFacingARandomWayAndRegistered()
     {
-        HuntScene.Register();
-        PlayLevel(HuntScene.KillLevel(new[] { 1, 2, 3 }, HuntScene.deer, null, HuntScene.deer, 2, HuntScene.bird, 1));
+        PlayLevel(KillLevel(new[] { 1, 2, 3 }, null, Scenes.deer, 2, Scenes.bird, 1));
         ShootingCharacters[] all = Characters();
         Assert.Equal(new[] { "Deer", "Deer", "Bird" }, all.Select(c => c.name).ToArray());
         Assert.Equal(0, all[0].transform.position.x, 1);
@@ -83,14 +97,13 @@ public class KillLevelTests : World
     [Fact]
     public void IdleCharactersWalkBetweenLivePointsAndPause()
     {
-        HuntScene.Register();
         Engine.RegisterScene("Wide", () =>
         {
             Scenes.LevelScene();
             NavMesh.AddWalkableArea(new Vector3(0, 0, 30), new Vector3(60, 0, 60));
-            HuntScene.Area(ShootingCharactersArea.AreaType.Live, ShootingCharacters.CharactersType.Terrestrial, new Vector3(0, 0, 25), 20);
+            Scenes.Area(ShootingCharactersArea.AreaType.Live, ShootingCharacters.CharactersType.Terrestrial, new Vector3(0, 0, 25), 20);
         });
-        GameLevel level = HuntScene.KillLevel(new[] { 1, 2, 3 }, HuntScene.deer, null, HuntScene.deer, 1);
+        GameLevel level = KillLevel(new[] { 1, 2, 3 }, null, Scenes.deer, 1);
         Scenes.Data(level, "m_sceneName", "Wide");
         PlayLevel(level);
         ShootingCharacters deer = Characters()[0];
@@ -109,8 +122,7 @@ public class KillLevelTests : World
     [Fact]
     public void TheFirstShotAlertsAllAndAfterFifteenSecondsTheyRunOut()
     {
-        HuntScene.Register();
-        PlayLevel(HuntScene.KillLevel(new[] { 1, 2, 3 }, HuntScene.deer, null, HuntScene.deer, 2));
+        PlayLevel(KillLevel(new[] { 1, 2, 3 }, null, Scenes.deer, 2));
         Program.Shoot(new Vector3(300, 0, 0));
         ShootingCharacters[] all = Characters();
         Assert.All(all, c => Assert.Equal(Status.Alert, c.status));
@@ -134,9 +146,8 @@ public class KillLevelTests : World
     [Fact]
     public void AHitOrganKillsAndCountsOnlyTheGoalCharacterAndOrgan()
     {
-        HuntScene.Register();
-        PlayLevel(HuntScene.KillLevel(new[] { 1, 2, 2 }, HuntScene.deer, ShootingOrganTargetType.Head, HuntScene.deer, 2, HuntScene.bird, 1));
-        UnityEngine.UI.Text kills = Scenes.GameInfo(UI_ShowGameInfo.InfoType.KillInfo, Scenes.gameUI.transform);
+        PlayLevel(KillLevel(new[] { 1, 2, 2 }, ShootingOrganTargetType.Head, Scenes.deer, 2, Scenes.bird, 1));
+        UnityEngine.UI.Text kills = Info(UI_ShowGameInfo.InfoType.KillInfo);
         ShootingCharacters[] all = Characters();
 
         Program.Shoot(Vector3.zero);
@@ -170,8 +181,7 @@ public class KillLevelTests : World
     [Fact]
     public void ReachingTheThreeStarKillsCompletesAtTheNextRound()
     {
-        HuntScene.Register();
-        PlayLevel(HuntScene.KillLevel(new[] { 1, 1, 1 }, HuntScene.deer, null, HuntScene.deer, 2));
+        PlayLevel(KillLevel(new[] { 1, 1, 1 }, null, Scenes.deer, 2));
         Program.Shoot(Vector3.zero);
         Assert.Equal(GameController.GameStatus.LevelComplete, Game.gameStatus);
         Assert.Equal(3, Game.gamingData.starLevel);

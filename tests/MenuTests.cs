@@ -89,28 +89,19 @@ public class PlayerDataTests : World
     public void LevelAndExpProgressComeFromExpAndShowInTheTopBar()
     {
         Assert.Equal(new[] { 0, 0, 300 }, PlayerDataManager.inter.playerLevelData);
-        PlayerDataManager.inter.exp = 320;
-        Assert.Equal(new[] { 1, 20, 50 }, PlayerDataManager.inter.playerLevelData);
+        PlayerDataManager.inter.exp = 615;
+        Assert.Equal(new[] { 3, 115, 250 }, PlayerDataManager.inter.playerLevelData);
         PlayerDataManager.inter.exp = 100000;
         Assert.Equal(29, PlayerDataManager.inter.playerLevelData[0]);
 
-        UI_MainTopUI top = null;
-        Engine.Compose(() =>
-        {
-            top = Scenes.Add<UI_MainTopUI>("Top", Scenes.Canvas());
-            top.goldText = Scenes.Label("Gold", top.transform);
-            top.levelText = Scenes.Label("Level", top.transform);
-            top.expText = Scenes.Label("Exp", top.transform);
-            top.expScrollbar = Scenes.Add<Slider>("ExpBar", top.transform);
-            top.moreCoinButton = Scenes.Button("MoreCoins", top.transform);
-        });
-        PlayerDataManager.inter.exp = 320;
+        PlayerDataManager.inter.exp = 120;
         PlayerDataManager.inter.gold = 55;
+        Engine.LoadScene("Level");
         Engine.Frame();
-        Assert.Equal("55", top.goldText.text);
-        Assert.Equal("2", top.levelText.text);
-        Assert.Equal("20/50", top.expText.text);
-        Assert.Equal(0.4f, top.expScrollbar.value, 3);
+        Assert.Equal("55", Scenes.top.goldText.text);
+        Assert.Equal("1", Scenes.top.levelText.text);
+        Assert.Equal("120/300", Scenes.top.expText.text);
+        Assert.Equal(0.4f, Scenes.top.expScrollbar.value, 3);
     }
 
     [Fact]
@@ -118,14 +109,9 @@ public class PlayerDataTests : World
     {
         TimeManager.inter.Init();
         PlayerDataManager data = PlayerDataManager.inter;
-        UI_ShowVideoBounsInfo info = null;
-        Engine.Compose(() =>
-        {
-            info = Scenes.Add<UI_ShowVideoBounsInfo>("GoldVideo", Scenes.Canvas());
-            info.showType = UI_ShowVideoBounsInfo.ShowType.Gold;
-            info.countText = Scenes.Label("Count", info.transform);
-            info.getCountText = Scenes.Label("Get", info.transform);
-        });
+        Engine.LoadScene("Level");
+        Scenes.tabs.ShowUI(UI_ButtonTab.UIType.Store);
+        UI_ShowVideoBounsInfo info = Scenes.videoInfo;
         for (int i = 0; i < 9; i++) data.GetGoldForVideo();
         Assert.True(data.canGetGoldForVideo);
         data.GetGoldForVideo();
@@ -167,10 +153,10 @@ public class MainMenuTests : World
         Assert.True(sources[0].isPlaying);
         Assert.False(Scenes.menu.SettingPanel.activeSelf);
 
-        Scenes.menu.CallSettingPanel();
+        Click(Scenes.menu.MenuPanel.transform.Find("SettingButton").GetComponent<Button>());
         Assert.False(Scenes.menu.MenuPanel.activeSelf);
         Assert.True(Scenes.menu.SettingPanel.activeSelf);
-        Scenes.menu.CallMenuPanel();
+        Click(Scenes.menu.SettingPanel.transform.Find("BackButton").GetComponent<Button>());
         Assert.True(Scenes.menu.MenuPanel.activeSelf);
         Assert.False(Scenes.menu.SettingPanel.activeSelf);
         Scenes.menu.MoreGames();
@@ -218,22 +204,9 @@ public class RateUsTests : World
     {
         PlayerPrefs.SetInt("SerPlayerPref", 1);
         PlayerPrefs.SetInt("RateUs", count);
-        RateUsScript rate = null;
-        Engine.Compose(() =>
-        {
-            Transform panel = Scenes.New("RateUsPanel", Scenes.Canvas(), true).transform;
-            rate = panel.gameObject.AddComponent<RateUsScript>();
-            rate.RateUsPanel = panel.gameObject;
-            rate.Star1 = Scenes.New("Star1", panel, true);
-            rate.Star2 = Scenes.New("Star2", panel, true);
-            rate.Star3 = Scenes.New("Star3", panel, true);
-            rate.Star4 = Scenes.New("Star4", panel, true);
-            rate.Star5 = Scenes.New("Star5", panel, true);
-            rate.ThanksText = Scenes.New("Thanks", panel, true);
-            rate.ThanksText.SetActive(false);
-        });
+        Engine.LoadScene("Level");
         Engine.Frame();
-        return rate;
+        return Scenes.rateUs;
     }
 
     [Theory]
@@ -251,7 +224,7 @@ public class RateUsTests : World
     public void AStarButtonLightsItsStarsThanksAndCloses()
     {
         RateUsScript rate = Compose(2);
-        rate.RateThreeStars();
+        Click(rate.transform.Find("Rate3Stars").GetComponent<Button>());
         Assert.True(rate.Star3.activeSelf);
         Assert.False(rate.Star4.activeSelf);
         Assert.True(rate.ThanksText.activeSelf);
@@ -267,13 +240,13 @@ public class RateUsTests : World
     public void FiveStarsOpenTheStorePageAndBackJustCloses()
     {
         RateUsScript rate = Compose(5);
-        rate.RateFiveStars();
+        Click(rate.transform.Find("Rate5Stars").GetComponent<Button>());
         Engine.Run(1.6f);
         Assert.False(rate.RateUsPanel.activeSelf);
         Assert.Single(Application.openedURLs);
 
         rate = Compose(1);
-        rate.BackButton();
+        Click(rate.transform.Find("RateBack").GetComponent<Button>());
         Assert.False(rate.RateUsPanel.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("RateUs"));
     }

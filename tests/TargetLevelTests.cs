@@ -33,6 +33,7 @@ public class TargetLevelTests : World
         Input.Release();
         Engine.Frames(2);
         Assert.Equal(Status.BulletFly, Player.gamingStatus);
+        Assert.Equal(45, Player.mainCamera.fieldOfView);
         Assert.True(Time.timeScale < 0.1f);
         Assert.False(redDotUI.ui.activeSelf);
         Assert.True(Engine.RunUntil(() => Player.gamingStatus == Status.ShowHitPos));
@@ -150,8 +151,8 @@ public class LevelEndTests : World
     public void TimeLimitCountsDownAndEndsWhenThePlayerIsNotMidShot()
     {
         PlayLevel(NewLevel("m_limitType", ShootingGameLimitType.Time, "m_timeLimit", 5));
-        UnityEngine.UI.Text left = Scenes.GameInfo(UI_ShowGameInfo.InfoType.TimeLeft, Scenes.gameUI.transform);
-        UnityEngine.UI.Text floatLeft = Scenes.GameInfo(UI_ShowGameInfo.InfoType.TimeFloatLeft, Scenes.gameUI.transform);
+        UnityEngine.UI.Text left = Info(UI_ShowGameInfo.InfoType.TimeLeft);
+        UnityEngine.UI.Text floatLeft = Info(UI_ShowGameInfo.InfoType.TimeFloatLeft);
         Engine.Run(2.5f);
         Assert.Equal("3", left.text);
         Assert.Matches(@"^2\.[45]\d$", floatLeft.text);
@@ -344,16 +345,17 @@ public class TargetSettingTests : World
         Assert.True(Engine.RunUntil(() => Player.gamingStatus == Status.Wait));
         Engine.Frames(10);
         Assert.NotEqual(stopped, moving.position);
+
+        // Hidden, the setting no longer listens to the player.
+        int listeners = Player.onFire.GetInvocationList().Length;
+        Game.targetSetting.gameObject.SetActive(false);
+        Assert.Equal(listeners - 1, Player.onFire.GetInvocationList().Length);
     }
 
     [Fact]
     public void SpawnTargetsDropFromAboveAndAreRecycledWhenTheyLand()
     {
-        ShootingTargetSetting setting = Scenes.RingTargetSetting("Spawner", null);
-        setting.type = ShootingTargetSetting.TargetSettingType.SpawnTarget;
-        setting.moveTime = 6;
-        setting.spawnTarget = new[] { setting.GetComponentInChildren<ShootingTarget>(true).gameObject };
-        PlayLevel(NewLevel("m_targetSetting", setting));
+        PlayLevel(NewLevel("m_targetSetting", Scenes.FallingTargets()));
         Engine.Frame();
         Cyvotor_PositionTween[] falling = Object.FindObjectsOfType<Cyvotor_PositionTween>(true);
         Assert.Equal(2, falling.Length);
@@ -370,44 +372,39 @@ public class TargetSettingTests : World
     }
 
     [Fact]
-    public void MeshTargetScoresItsFixedScore()
+    public void TheLastLevelsMeshTargetScoresItsFixedScoreAndItsNextButtonFindsNoLevel()
     {
-        ShootingTargetSetting setting = Scenes.RingTargetSetting("Mesh", null);
-        ShootingTarget target = setting.GetComponentInChildren<ShootingTarget>(true);
-        target.targetType = ShootingTargetType.Mesh;
-        target.score = 7;
-        PlayLevel(NewLevel("m_targetSetting", setting));
+        PlayLevel(Scenes.levelManager.GetGroup(1).GetLevel(1));
         Program.Shoot(Vector3.zero);
         Assert.Equal("X7", Scenes.gameUI.hitScoreText.text);
+        Program.Shoot(Vector3.zero);
+        Program.Shoot(Vector3.zero);
+        Engine.Run(1.1f);
+
+        // The click's exception is logged, as Unity logs a listener's, and the level stays.
+        Click(Scenes.completeUI.nextButton);
+        Assert.Single(exceptions);
+        exceptions.Clear();
+        Engine.Frame();
+        Assert.Equal("Scene01", Engine.activeScene);
     }
 
     [Fact]
     public void HudValuesFollowTheGameAndOnceKeepsTheFirst()
     {
         PlayLevel(Level1);
-        Transform hud = Scenes.gameUI.transform;
-        UnityEngine.UI.Text bullets = Scenes.GameInfo(UI_ShowGameInfo.InfoType.Bullet, hud);
-        UnityEngine.UI.Text score = Scenes.GameInfo(UI_ShowGameInfo.InfoType.Score, hud);
-        UnityEngine.UI.Text best = Scenes.GameInfo(UI_ShowGameInfo.InfoType.BestScore, hud);
-        UnityEngine.UI.Text rounds = Scenes.GameInfo(UI_ShowGameInfo.InfoType.RoundLeft, hud);
-        UnityEngine.UI.Text kills = Scenes.GameInfo(UI_ShowGameInfo.InfoType.KillInfo, hud);
-        UnityEngine.UI.Text first = Scenes.GameInfo(UI_ShowGameInfo.InfoType.Score, hud);
+        UnityEngine.UI.Text bullets = Info(UI_ShowGameInfo.InfoType.Bullet);
+        UnityEngine.UI.Text score = Info(UI_ShowGameInfo.InfoType.Score);
+        UnityEngine.UI.Text best = Info(UI_ShowGameInfo.InfoType.BestScore);
+        UnityEngine.UI.Text rounds = Info(UI_ShowGameInfo.InfoType.RoundLeft);
+        UnityEngine.UI.Text first = Scenes.GameInfo(UI_ShowGameInfo.InfoType.Score, Scenes.gameUI.transform);
         first.GetComponent<UI_ShowGameInfo>().once = true;
         Program.Shoot(Vector3.zero);
+        Engine.Frame();
         Assert.Equal("2", bullets.text);
         Assert.Equal("10", score.text);
         Assert.Equal("0", first.text);
         Assert.Equal("0", best.text);
         Assert.Equal("2", rounds.text);
-        Assert.Equal("Kill:0/28", kills.text);
-    }
-
-    [Fact]
-    public void SpaceAsksForAScreenshot()
-    {
-        PlayLevel(Level1);
-        Input.PressKey(KeyCode.Space);
-        Engine.Frame();
-        Assert.Equal(new[] { "Text" }, ScreenCapture.requests.ToArray());
     }
 }

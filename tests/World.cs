@@ -88,4 +88,10 @@ public abstract class World : IDisposable
     protected static GameController Game { get { return GameController.instance; } }
 
     protected static void Click(Button button) { button.onClick.Invoke(); }
+
+    /// <summary>The level scene's display of the given game value.</summary>
+    protected static Text Info(UI_ShowGameInfo.InfoType type)
+    {
+        return System.Array.Find(UnityEngine.Object.FindObjectsOfType<UI_ShowGameInfo>(true), i => i.infoType == type).text;
+    }
 }

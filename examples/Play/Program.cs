@@ -1,10 +1,18 @@
 /*
  * The start. Does the host's part and no more: loads the first scene, runs the player loop and
- * feeds the player's input; the game's own classes do the rest. Each argument is one shot,
- * "dx,dy": press, drag by dx,dy pixels while the player aims, hold until the aim is ready, release.
- * It prints what the game's UI shows.
+ * feeds the player's input from the arguments, in order; the game's own classes do the rest.
+ * Each argument is one step:
+ *   Name, Name#2   taps the first (second) clickable button of that name
+ *   dx,dy          one shot: press, drag by dx,dy pixels while the player aims, hold until the aim
+ *                  is ready, release
+ *   wait:N         lets N seconds of frames run
+ *   Space          taps that key for one frame
+ * After each step it runs frames until no scene load is pending and prints what the game's UI
+ * shows: the scene when it changed, each text and image sprite that newly shows or changed, and
+ * the buttons that can be clicked. The player's progress is kept in saveFolder between runs.
  */
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using UnityEngine;
@@ -12,57 +20,106 @@ using UnityEngine.UI;
 
 public static class Program
 {
+    /// <summary>Where PlayerPrefs keeps the player's progress; deleting it starts a new player.</summary>
+    public static readonly string saveFolder = Path.Combine(AppContext.BaseDirectory, "SavedGame");
+
     public static void Main(string[] args)
     {
         Engine.Reset();
-        PlayerPrefs.folder = Path.Combine(AppContext.BaseDirectory, "NewPlayer");
-        PlayerPrefs.DeleteAll();
+        PlayerPrefs.folder = saveFolder;
         UnityEngine.Random.InitState(7);
         Scenes.Register();
-
         Engine.LoadScene(Scenes.MainMenu);
-        Engine.Frames(2);
-        Scenes.startButton.onClick.Invoke();
-        Engine.RunUntil(() => Engine.activeScene == "Level");
-        Engine.Frames(2);
-        Console.WriteLine("Level list: " + UI_GameLevelListUI.instance.levelName.text);
-        UI_GameLevelListUI.instance.playButton.onClick.Invoke();
-        Engine.RunUntil(() => Engine.activeScene == "Scene01");
+        Play(args, Console.Out);
+    }
 
-        foreach (string arg in args)
+    /// <summary>Plays the steps in the loaded world and writes what the UI shows after each.</summary>
+    public static void Play(string[] steps, TextWriter output)
+    {
+        Dictionary<Component, string> shown = new Dictionary<Component, string>();
+        string scene = null;
+        for (int i = -1; i < steps.Length; i++)
         {
-            string[] parts = arg.Split(',');
-            Vector3 drag = new Vector3(float.Parse(parts[0], CultureInfo.InvariantCulture), float.Parse(parts[1], CultureInfo.InvariantCulture), 0);
-            if (!Shoot(drag)) break;
-            Console.WriteLine("Shot " + arg + ": " + Scenes.gameUI.hitScoreText.text + "  " + Scenes.gameUI.scoreText.text);
+            if (i >= 0)
+            {
+                output.WriteLine("> " + steps[i]);
+                Step(steps[i], output);
+            }
+            do Engine.Frames(2);
+            while (Engine.sceneLoadPending || Engine.activeScene == "Load");
+            if (scene != Engine.activeScene)
+            {
+                scene = Engine.activeScene;
+                output.WriteLine("Scene: " + scene);
+            }
+            shown = Show(shown, output);
+            output.WriteLine("Buttons: " + string.Join(", ", Clickable().Keys));
         }
+    }
 
-        Engine.RunUntil(() => Scenes.completeUI.gameObject.activeSelf || Scenes.loseUI.gameObject.activeSelf, 600);
-        Engine.Frames(2);
-        if (Scenes.completeUI.gameObject.activeSelf)
+    static void Step(string step, TextWriter output)
+    {
+        string[] parts = step.Split(',');
+        float x, y, seconds;
+        Button button;
+        KeyCode key;
+        if (step.StartsWith("wait:") && float.TryParse(step.Substring(5), NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+            Engine.Frames(Mathf.RoundToInt(seconds / Engine.frameTime));
+        else if (parts.Length == 2 && float.TryParse(parts[0], NumberStyles.Float, CultureInfo.InvariantCulture, out x)
+            && float.TryParse(parts[1], NumberStyles.Float, CultureInfo.InvariantCulture, out y))
         {
-            Console.WriteLine("Level complete: " + Scenes.completeUI.scoreText.text + ", star level " + Scenes.completeUI.starLevelImage.sprite.name);
-            Console.WriteLine("Reward coins " + Scenes.rewardCoinText.text + ", exp " + Scenes.rewardExpText.text + "; gold " + PlayerDataManager.inter.gold);
-            Scenes.completeUI.mainButton.onClick.Invoke();
+            if (ShootingPlayerController.instance == null || !Shoot(new Vector3(x, y, 0)))
+                output.WriteLine("No shot: the level does not take one now");
         }
-        else if (!Scenes.loseUI.gameObject.activeSelf)
+        else if (Clickable().TryGetValue(step, out button))
+            button.onClick.Invoke();
+        else if (step.Length > 0 && char.IsLetter(step[0]) && Enum.TryParse(step, out key))
         {
-            Console.WriteLine("The level goes on: " + (GameController.instance.gameLevel.bulletLimit - GameController.instance.gamingData.fireCount) + " bullets left");
-            return;
+            Input.PressKey(key);
+            Engine.Frame();
         }
         else
-        {
-            Console.WriteLine("Level lost: " + GameController.instance.gamingData.gameScore + "/" + GameController.instance.gameLevel.GetStarScore(1) + " needed for one star");
-            Scenes.loseUI.mainButton.onClick.Invoke();
-        }
-        GameLevel next = GameController.instance.gameLevel.GetNextLevel();
-        next.LoadData();
-        Console.WriteLine("Second level unlocked: " + next.isUnlock);
+            output.WriteLine("Skipped: " + step + " is no button, shot, wait or key here");
+    }
 
-        Engine.RunUntil(() => Engine.activeScene == "Level");
-        Engine.Frames(2);
-        UI_GameLevel_LevelIcon second = UI_GameLevelListUI.instance.GetComponentsInChildren<UI_GameLevel_LevelIcon>()[1];
-        Console.WriteLine("Back in the level list: " + UI_GameLevelListUI.instance.levelName.text + ", second level " + (second.unlockUI.activeSelf ? "unlocked" : "locked"));
+    /// <summary>The buttons that a tap reaches now, by name ("(Clone)" left off), the second of a name as Name#2.</summary>
+    static Dictionary<string, Button> Clickable()
+    {
+        Dictionary<string, Button> buttons = new Dictionary<string, Button>();
+        foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
+        {
+            if (!button.isActiveAndEnabled) continue;
+            string name = button.name.Replace("(Clone)", "");
+            for (int n = 2; buttons.ContainsKey(name); n++)
+                name = button.name.Replace("(Clone)", "") + "#" + n;
+            buttons[name] = button;
+        }
+        return buttons;
+    }
+
+    /// <summary>Writes each text and image sprite on an active object that is new or changed since the last step.</summary>
+    static Dictionary<Component, string> Show(Dictionary<Component, string> before, TextWriter output)
+    {
+        Dictionary<Component, string> now = new Dictionary<Component, string>();
+        foreach (Text text in UnityEngine.Object.FindObjectsOfType<Text>())
+            if (text.text != "") now[text] = text.text;
+        foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>())
+            if (image.sprite != null) now[image] = "[" + image.sprite.name + "]";
+        foreach (KeyValuePair<Component, string> pair in now)
+        {
+            string was;
+            if (!before.TryGetValue(pair.Key, out was) || was != pair.Value)
+                output.WriteLine("  " + PathOf(pair.Key.transform) + ": " + pair.Value);
+        }
+        return now;
+    }
+
+    static string PathOf(Transform t)
+    {
+        string path = t.name;
+        for (t = t.parent; t != null && t.parent != null; t = t.parent)
+            path = t.name + "/" + path;
+        return path.Replace("(Clone)", "");
     }
 
     /// <summary>One shot as the player gives it; false when the level no longer takes one.</summary>

@@ -26,6 +26,8 @@ namespace UnityEngine
 
         public static int frameCount { get; private set; }
         public static string activeScene { get; private set; }
+        /// <summary>Whether a scene load has been asked for and not yet made.</summary>
+        public static bool sceneLoadPending { get { return s_pendingScene != null || s_pendingAsync != null; } }
 
         /// <summary>A fresh world, as at a restart: no objects, scenes, time or input; PlayerPrefs saved and read again.</summary>
         public static void Reset()
@@ -150,6 +152,7 @@ namespace UnityEngine
             }
             foreach (GameObject go in new List<GameObject>(s_objects))
                 if (!go.m_destroyed && go.transform.parent == null && !go.m_asset && !go.m_kept) DestroyNow(go);
+            AI.NavMesh.Reset();
             activeScene = name;
             Compose(builder);
         }
@@ -197,7 +200,7 @@ namespace UnityEngine
                         if (!mb.m_awoken) Wake(mb);
                         else if (mb.enabled) Send(mb, "OnEnable");
                     }
-                    else if (!active && o.m_activeSelf && mb.m_awoken)
+                    else if (!active && (o == go || o.m_activeSelf) && mb.m_awoken)
                     {
                         s_coroutines.RemoveAll(co => co.m_owner == mb);
                         if (mb.enabled) Send(mb, "OnDisable");

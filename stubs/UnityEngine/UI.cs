@@ -22,7 +22,11 @@ namespace UnityEngine.Events
 
         public void Invoke()
         {
-            foreach (UnityAction a in Listeners.ToArray()) a();
+            foreach (UnityAction a in Listeners.ToArray())
+            {
+                try { a(); }
+                catch (Exception e) { Debug.LogException(e); }
+            }
         }
     }
 }
