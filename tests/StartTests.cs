@@ -41,7 +41,7 @@ public class StartTests : World
         Assert.Single(ScreenCapture.requests);
 
         int frames = Engine.frameCount;
-        Program.Play(new[] { "wait:0.5", "StartButton" }, TextWriter.Null);
-        Assert.Equal(frames + 2 + 30 + 2 + 2, Engine.frameCount);
+        Program.Play(new[] { "wait:0.5" }, TextWriter.Null);
+        Assert.Equal(frames + 4 + 30 + 4, Engine.frameCount);
     }
 }

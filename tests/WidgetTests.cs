@@ -39,14 +39,8 @@ public class DrawingTests : World
     [Fact]
     public void BackgroundRendererMakesAScreenShapedQuadForAnOrthographicCamera()
     {
-        Camera camera = Compose(() =>
-        {
-            Camera c = Scenes.New("Background").AddComponent<Camera>();
-            c.gameObject.AddComponent<GameBackgroundRenderer>();
-            Scenes.New("Quad", c.transform).AddComponent<MeshFilter>();
-            return c;
-        });
-        Engine.Frame();
+        PlayLevel(Level1);
+        Camera camera = Object.FindObjectsOfType<GameBackgroundRenderer>()[0].GetComponent<Camera>();
         Assert.True(camera.orthographic);
         Assert.Equal(1, camera.orthographicSize);
         Mesh mesh = camera.GetComponentInChildren<MeshFilter>().mesh;
@@ -202,12 +196,11 @@ public class WidgetTests : World
     public void SmallWidgetsPickShowAndKeep()
     {
         Sprite on = new Sprite("On", 40, 20), off = new Sprite("Off", 10, 10);
-        RandomSprite random = null; GUI_Milight light = null; Test keeper = null;
+        GUI_Milight light = null; Test keeper = null;
+        Engine.LoadScene(Scenes.MainMenu);
+        RandomSprite random = Object.FindObjectsOfType<RandomSprite>()[0];
         Engine.Compose(() =>
         {
-            random = Scenes.New("Random").AddComponent<RandomSprite>();
-            random.gameObject.AddComponent<SpriteRenderer>();
-            random.sprites = new[] { on, off };
             light = Scenes.Add<Image>("Light", Scenes.Canvas()).gameObject.AddComponent<GUI_Milight>();
             light.openSprite = on;
             light.closeSprite = off;
@@ -230,19 +223,14 @@ public class WidgetTests : World
     [Fact]
     public void ButtonClickSoundPlaysUnlessSoundIsOff()
     {
-        GUI_ButtonPlaySound sound = null;
-        Engine.Compose(() =>
-        {
-            sound = Scenes.Button("Button", Scenes.Canvas()).gameObject.AddComponent<GUI_ButtonPlaySound>();
-            sound.audioClip = new AudioClip("Click");
-        });
+        Engine.LoadScene("Level");
         Engine.Frame();
         Cyvotor_AudioManager.soundOff = true;
-        Click(sound.GetComponent<GUI_Button>());
+        Click(Scenes.tabs.buttons[1].GetComponent<GUI_Button>());
         Assert.Empty(GameAudio.played);
         Cyvotor_AudioManager.soundOff = false;
-        Click(sound.GetComponent<GUI_Button>());
-        Assert.Equal(new[] { "Click" }, Played(GameAudio));
+        Click(Scenes.tabs.buttons[2].GetComponent<GUI_Button>());
+        Assert.Equal(new[] { "Button_Click" }, Played(GameAudio));
     }
 
     [Fact]

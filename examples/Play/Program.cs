@@ -45,8 +45,9 @@ public static class Program
                 output.WriteLine("> " + steps[i]);
                 Step(steps[i], output);
             }
-            do Engine.Frames(2);
-            while (Engine.sceneLoadPending || Engine.activeScene == "Load");
+            Engine.Frames(2);
+            Engine.RunUntil(() => !Engine.sceneLoadPending && Engine.activeScene != "Load", 1200);
+            Engine.Frames(2);
             if (scene != Engine.activeScene)
             {
                 scene = Engine.activeScene;

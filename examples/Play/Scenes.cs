@@ -378,6 +378,9 @@ public static class Scenes
     static void MainMenuScene()
     {
         New("Init").AddComponent<InitController>();
+        RandomSprite background = New("Background").AddComponent<RandomSprite>();
+        background.gameObject.AddComponent<SpriteRenderer>();
+        background.sprites = new[] { new Sprite("Background1"), new Sprite("Background2") };
         AudioManager audio = New("AudioManager").AddComponent<AudioManager>();
         audio.clips = new[] { new AudioClip("Music1"), new AudioClip("Ingame"), new AudioClip("Button_Click") };
         Transform canvas = Canvas();
@@ -508,6 +511,7 @@ public static class Scenes
         arsenal = Add<UI_ArsenalManagerUI>("Arsenal", canvas);
         arsenal.arsenalCamera = New("ArsenalCamera").AddComponent<Camera>();
         arsenal.arsenalRoot = New("ArsenalModels").transform;
+        arsenal.arsenalRoot.gameObject.AddComponent<Cyvotor_RotateObject>().rotateSpeed = new Vector3(0, 30, 0);
         arsenal.gunRoot = New("Guns", arsenal.arsenalRoot).transform;
         arsenal.redDotRoot = New("RedDots", arsenal.arsenalRoot).transform;
         arsenal.bulletRoot = New("Bullets", arsenal.arsenalRoot).transform;
@@ -567,6 +571,7 @@ public static class Scenes
             button.gameObject.AddComponent<Image>();
             Label("Name", button.transform).text = type.ToString();
             Add<Image>("IconImage", New("Icon", button.transform, true).transform);
+            button.gameObject.AddComponent<GUI_ButtonPlaySound>().audioClip = new AudioClip("Button_Click");
             tabs.buttons[i] = button.gameObject.AddComponent<UI_ButtonTab>();
             tabs.buttons[i].uiType = type;
         }
@@ -612,6 +617,9 @@ public static class Scenes
         controller.Envienment = new[] { New("Environment1"), New("Environment2") };
         controller.MySkybox = new[] { new Material(), new Material() };
         controller.playerController = playerPrefab;
+        Camera background = New("BackgroundCamera").AddComponent<Camera>();
+        background.gameObject.AddComponent<GameBackgroundRenderer>();
+        New("Background", background.transform).AddComponent<MeshFilter>();
 
         Transform canvas = Canvas();
         New("EventSystem").AddComponent<EventSystem>();
