@@ -90,10 +90,10 @@ public static class Program
         foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
         {
             if (!button.isActiveAndEnabled) continue;
-            string name = button.name.Replace("(Clone)", "");
-            for (int n = 2; buttons.ContainsKey(name); n++)
-                name = button.name.Replace("(Clone)", "") + "#" + n;
-            buttons[name] = button;
+            string name = button.name.Replace("(Clone)", ""), unique = name;
+            for (int n = 2; buttons.ContainsKey(unique); n++)
+                unique = name + "#" + n;
+            buttons[unique] = button;
         }
         return buttons;
     }

@@ -398,7 +398,7 @@ public static class Scenes
     }
 
     /// <summary>A click listener that the scene data holds, as a button's persistent call.</summary>
-    public static T Wired<T>(T button, UnityAction call) where T : Button
+    static T Wired<T>(T button, UnityAction call) where T : Button
     {
         button.onClick.AddListener(call);
         return button;
@@ -608,7 +608,6 @@ public static class Scenes
     public static UI_LevelCompleteUI completeUI;
     public static UI_LevelLoseUI loseUI;
     public static UI_PauseUI pauseUI;
-    public static Text rewardCoinText, rewardExpText;
 
     /// <summary>A level scene: the game controller with its player, and the in-game UI.</summary>
     public static void LevelScene()
@@ -661,8 +660,8 @@ public static class Scenes
         completeUI.gameLevelUI = New("GameLevelUI", completeUI.transform, true);
         completeUI.battleUI = New("BattleUI", completeUI.transform, true);
         completeUI.completeAudio = Sound("Complete");
-        rewardCoinText = GameInfo(UI_ShowGameInfo.InfoType.RewardCoin, completeUI.gameLevelUI.transform);
-        rewardExpText = GameInfo(UI_ShowGameInfo.InfoType.RewardExp, completeUI.gameLevelUI.transform);
+        GameInfo(UI_ShowGameInfo.InfoType.RewardCoin, completeUI.gameLevelUI.transform);
+        GameInfo(UI_ShowGameInfo.InfoType.RewardExp, completeUI.gameLevelUI.transform);
         GameInfo(UI_ShowGameInfo.InfoType.BestScore, gameUI.gameLevelUI.transform);
         GameInfo(UI_ShowGameInfo.InfoType.Bullet, gameUI.bulletUI.transform);
         GameInfo(UI_ShowGameInfo.InfoType.RoundLeft, gameUI.bulletUI.transform);
