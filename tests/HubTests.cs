@@ -57,16 +57,18 @@ public class TabTests : HubWorld
     }
 
     [Fact]
-    public void TipsStartHiddenAndShowTheirTextWithTheTween()
+    public void TipsStartHiddenAndShowTheirTextUntilTheTweenFadesItOut()
     {
         OpenHub();
         Assert.False(Scenes.tips.gameObject.activeSelf);
         Scenes.tips.Show("Hello");
         Assert.True(Scenes.tips.gameObject.activeSelf);
         Assert.Equal("Hello", Scenes.tips.text.text);
-        Assert.Equal(Vector3.zero, Scenes.tips.transform.localScale);
+        Assert.Equal(1, Scenes.tips.text.color.a);
         Engine.Run(0.5f);
-        Assert.InRange(Scenes.tips.transform.localScale.x, 0.4f, 0.6f);
+        Assert.InRange(Scenes.tips.text.color.a, 0.4f, 0.6f);
+        Engine.Run(2);
+        Assert.Equal(0, Scenes.tips.text.color.a);
     }
 }
 
@@ -196,6 +198,7 @@ public class ArsenalTests : HubWorld
         Engine.Frame();
         Assert.Equal("Eauipped", Scenes.arsenal.chooseButton.GetComponentInChildren<Text>().text);
         Assert.Equal("Eauipped", Items()[1].statusText.text);
+        Assert.False(Items()[0].statusText.gameObject.activeInHierarchy);
         Assert.Equal(1, PlayerPrefs.GetInt("PlayerChooseGunID"));
         PlayLevel(Level1);
         Assert.Equal("Gun2(Clone)", Player.gunController.name);

@@ -179,11 +179,13 @@ public class KillLevelTests : World
     }
 
     [Fact]
-    public void ReachingTheThreeStarKillsCompletesAtTheNextRound()
+    public void HeadShotsOnEachOfTheFirstHuntsDeerCompleteItWithThreeStarsBeforeTheRest()
     {
-        PlayLevel(KillLevel(new[] { 1, 1, 1 }, null, Scenes.deer, 2));
-        Program.Shoot(Vector3.zero);
+        PlayLevel(Scenes.huntLevels.GetGroup(0).GetLevel(0));
+        for (int i = 0; i < 3; i++)
+            Program.Shoot(Vector3.zero);
         Assert.Equal(GameController.GameStatus.LevelComplete, Game.gameStatus);
+        Assert.False(Game.gamingData.enemyRunOut);
         Assert.Equal(3, Game.gamingData.starLevel);
         Assert.Equal(300, PlayerDataManager.inter.gold);
     }

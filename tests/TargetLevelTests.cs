@@ -355,7 +355,8 @@ public class TargetSettingTests : World
     [Fact]
     public void SpawnTargetsDropFromAboveAndAreRecycledWhenTheyLand()
     {
-        PlayLevel(NewLevel("m_targetSetting", Scenes.FallingTargets()));
+        PlayLevel(Scenes.levelManager.GetGroup(1).GetLevel(0));
+        Assert.Empty(Game.targetSetting.GetComponentsInChildren<ShootingTarget>(true));
         Engine.Frame();
         Cyvotor_PositionTween[] falling = Object.FindObjectsOfType<Cyvotor_PositionTween>(true);
         Assert.Equal(2, falling.Length);

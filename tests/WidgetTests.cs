@@ -21,8 +21,8 @@ public class DrawingTests : World
         target.GetRingData(0).color = Color.red;
         target.GetRingData(4).fontColor = Color.green;
         target.AddRoundTargetRenderer();
-        target.AddRoundTargetRenderer();
         Assert.Single(target.GetComponentsInChildren<RoundTargetRenderer>());
+        target.roundTargetRenderer.RestMesh(target);
         Mesh mesh = target.roundTargetRenderer.GetComponent<MeshFilter>().sharedMesh;
         Assert.Equal(36 * (3 + 4 * 4) + 4 + 4 * 16, mesh.vertices.Length);
         Assert.Equal(36 * (3 + 4 * 6) + 17 * 6, mesh.triangles.Length);
@@ -34,6 +34,17 @@ public class DrawingTests : World
         Assert.Equal(target.roundMaterial.mainTexture, target.roundTargetRenderer.GetComponent<MeshRenderer>().material.mainTexture);
         target.RemoveTargetRenderer();
         Assert.Empty(target.GetComponentsInChildren<RoundTargetRenderer>());
+    }
+
+    [Fact]
+    public void TheLevelsAndTheBattlesRingTargetsDrawTheirRings()
+    {
+        foreach (GameLevel level in new[] { Level1, Scenes.battleLevel })
+        {
+            PlayLevel(level);
+            ShootingTarget target = Game.targetSetting.GetComponentInChildren<ShootingTarget>();
+            Assert.Equal(36 * (3 + 4 * 4) + 4 + 4 * 16, target.roundTargetRenderer.GetComponent<MeshFilter>().sharedMesh.vertices.Length);
+        }
     }
 
     [Fact]

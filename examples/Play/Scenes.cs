@@ -78,9 +78,9 @@ public static class Scenes
         //The hunt levels: kill goals on the characters, the first by a fixed organ
         deer = Character("Deer", ShootingCharacters.CharactersType.Terrestrial);
         bird = Character("Bird", ShootingCharacters.CharactersType.Flying);
-        GameLevel head = KillLevel("Hunt1", deer, ShootingOrganTargetType.Head, "m_isUnlock", true, "starScores", new[] { 1, 2, 3 }, "m_spawnDatas", Spawns(deer, 2, bird, 1));
-        GameLevel next = KillLevel("Hunt2", deer, null, "m_unlockPremise", head, "starScores", new[] { 2, 3, 4 }, "m_spawnDatas", Spawns(deer, 3));
-        GameLevel far = KillLevel("Hunt3", bird, null, "starScores", new[] { 1, 2, 3 }, "m_spawnDatas", Spawns(bird, 2, deer, 1));
+        GameLevel head = KillLevel("Hunt1", deer, ShootingOrganTargetType.Head, "m_isUnlock", true, "starScores", new[] { 1, 2, 3 }, "m_spawnDatas", Spawns(deer, 3, bird, 1));
+        GameLevel next = KillLevel("Hunt2", deer, null, "m_unlockPremise", head, "starScores", new[] { 2, 3, 4 }, "m_spawnDatas", Spawns(deer, 4));
+        GameLevel far = KillLevel("Hunt3", bird, null, "starScores", new[] { 1, 2, 3 }, "m_spawnDatas", Spawns(bird, 3, deer, 1));
         huntLevels = LevelManager("HuntLevels", new[] { head, next }, new[] { far });
 
         //The battle: its level and the stages that the win count climbs
@@ -309,18 +309,12 @@ public static class Scenes
         return player;
     }
 
-    /// <summary>A target setting holding a ring target with rings 10 down to 6; a tween, when given, moves it.</summary>
+    /// <summary>A target setting holding a ring target; a tween, when given, moves it.</summary>
     public static ShootingTargetSetting RingTargetSetting(string name, Cyvotor_TweenRuntime.TweenType? move)
     {
         GameObject go = Prefab(name);
         ShootingTargetSetting setting = go.AddComponent<ShootingTargetSetting>();
-        ShootingTarget target = Add<ShootingTarget>("RingTarget", go.transform);
-        List<ShootingTarget.RingData> rings = new List<ShootingTarget.RingData>();
-        for (int ring = 10; ring >= 6; ring--)
-            rings.Add(new ShootingTarget.RingData { ring = ring });
-        Data(target, "ringDatas", rings);
-        target.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 2, 0.02f);
-        target.hitAudio = Sound("Hit");
+        ShootingTarget target = RingTarget("RingTarget", go.transform);
         if (move.HasValue)
         {
             Cyvotor_TweenRuntime tween = Tween(target.gameObject, move.Value, new Vector3(-2, 0, 0), new Vector3(2, 0, 0));
@@ -330,13 +324,27 @@ public static class Scenes
         return setting;
     }
 
-    /// <summary>A target setting whose ring targets fall from above, one after another.</summary>
+    /// <summary>A ring target with rings 10 down to 6 and the RoundTargetRenderer child that the editor's step leaves in it.</summary>
+    static ShootingTarget RingTarget(string name, Transform parent)
+    {
+        ShootingTarget target = Add<ShootingTarget>(name, parent);
+        List<ShootingTarget.RingData> rings = new List<ShootingTarget.RingData>();
+        for (int ring = 10; ring >= 6; ring--)
+            rings.Add(new ShootingTarget.RingData { ring = ring });
+        Data(target, "ringDatas", rings);
+        target.gameObject.AddComponent<BoxCollider>().size = new Vector3(2, 2, 0.02f);
+        target.hitAudio = Sound("Hit");
+        target.AddRoundTargetRenderer();
+        return target;
+    }
+
+    /// <summary>A target setting that stands no target: ring targets of their own fall from above, one after another.</summary>
     public static ShootingTargetSetting FallingTargets()
     {
-        ShootingTargetSetting setting = RingTargetSetting("FallingTargets", null);
+        ShootingTargetSetting setting = Prefab("FallingTargets").AddComponent<ShootingTargetSetting>();
         setting.type = ShootingTargetSetting.TargetSettingType.SpawnTarget;
         setting.moveTime = 6;
-        setting.spawnTarget = new[] { setting.GetComponentInChildren<ShootingTarget>(true).gameObject };
+        setting.spawnTarget = new[] { Engine.Asset(RingTarget("FallingTarget", null).gameObject) };
         return setting;
     }
 
@@ -346,6 +354,7 @@ public static class Scenes
         ShootingTargetSetting setting = RingTargetSetting("MeshTarget", null);
         ShootingTarget target = setting.GetComponentInChildren<ShootingTarget>(true);
         target.targetType = ShootingTargetType.Mesh;
+        target.RemoveTargetRenderer();
         target.score = 7;
         return setting;
     }
@@ -519,9 +528,9 @@ public static class Scenes
         UI_Arsenal_ItemUI itemUI = Engine.Asset(Button("Item", null).gameObject).AddComponent<UI_Arsenal_ItemUI>();
         itemUI.button = itemUI.GetComponent<GUI_Button>();
         itemUI.iconImage = Add<Image>("Icon", itemUI.transform);
-        itemUI.statusText = Label("Status", itemUI.transform);
         itemUI.lockUI = New("Lock", itemUI.transform, true);
         itemUI.unlockUI = New("Unlock", itemUI.transform, true);
+        itemUI.statusText = Label("Status", itemUI.unlockUI.transform);
         itemUI.gameObject.AddComponent<GUI_Materials>();
         arsenal.itemUI = itemUI;
         arsenal.propertyValueIcon = Add<Image>("PropertyIcon", arsenal.transform);
@@ -559,7 +568,7 @@ public static class Scenes
         tips = Add<UI_TipsUI>("Tips", canvas);
         tips.text = Label("Text", tips.transform);
         tips.text.text = "Your Coin is insufficient!";
-        Tween(tips.gameObject, Cyvotor_TweenRuntime.TweenType.LocalScale, Vector3.zero, Vector3.one);
+        Tween(tips.gameObject, Cyvotor_TweenRuntime.TweenType.Alpha, Vector3.one, Vector3.zero);
 
         tabs = Add<UI_ButtonTabGroup>("Tabs", canvas);
         ((RectTransform)tabs.transform).sizeDelta = new Vector2(1080, 100);
