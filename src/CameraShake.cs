@@ -34,8 +34,10 @@ public class CameraShake : MonoBehaviour
                     isShake = false;
                     curShakeCount = 0;
                 }
-
-                curShakeCount++;
+                else
+                {
+                    curShakeCount++;
+                }
             }
         }
     }
@@ -55,7 +57,10 @@ public class CameraShake : MonoBehaviour
 
     public void ToShake()
     {
-        startPosition = transform.position;
+        if (!isShake)
+        {
+            startPosition = transform.position;
+        }
         isShake = true;
         SetShakePosition();
     }

@@ -337,7 +337,7 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
 					mPlayer.SetRoundWin (gamingData.roundCount);
 					oPlayer.SetRoundWin (gamingData.roundCount);
 				}
-				if (gamingData.roundCount >= 0 || HavePlayerWin ()) {
+				if (gamingData.roundCount >= 2 || HavePlayerWin ()) {
 					SetPlayerWin ();
 					SetStatus (GameStatus.LevelComplete);
 					playerController.enabled = false;

@@ -31,6 +31,14 @@ public class ShootingMainCamera : MonoBehaviour
         }
     }
 
+    private void OnDestroy()
+    {
+        if (m_renderTexture != null)
+        {
+            Destroy(m_renderTexture);
+        }
+    }
+
     public RenderTexture renderTexture
     {
         get

@@ -259,6 +259,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
         {
             gameObject.SetActive(false);
             Debug.LogError("Can't find GunRoot");
+            return;
         }
         ResetPlayer();
     }

@@ -66,7 +66,7 @@ public class ShootingTargetSetting : MonoBehaviour {
         }
     }
 
-    private void OnDisable()
+    private void OnDestroy()
     {
         //移除玩家开始射击的监听
         if(Cyvotor_ComponentSingletonObject<ShootingPlayerController>.instance != null)

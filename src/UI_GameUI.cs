@@ -40,6 +40,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
     {
         if (Cyvotor_ComponentSingletonObject<GameController>.instance == null)
         {            
+            enabled = false;
             return;
         }
 
@@ -91,6 +92,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
                             bulletUI.SetActive(true);
                             break;
                         case ShootingGameLimitType.Time:
+                            maxScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
                             timeRaceUI.SetActive(true);
                             break;
                     }
@@ -121,7 +123,7 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
     {
         float curScore = Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.gameScore;
         scoreText.text = "Score:" + curScore.ToString() + "/" + Cyvotor_ComponentSingletonObject<GameController>.instance.gameLevel.GetStarScore(3);
-        scoreSlider.value = curScore / maxScore;
+        scoreSlider.value = maxScore > 0 ? curScore / maxScore : 0;
     }
 
     private void pauseButton_OnClick(GameObject go)

@@ -9,8 +9,8 @@ public abstract class BattleWorld : HubWorld
     protected static UI_Game_BattleUI hud { get { return Scenes.battleHUD; } }
     protected static UI_Game_BattleCompleteUI result { get { return Scenes.battleResult; } }
 
-    /// <summary>Plays the battle to its end: my shots at the centre, the AI's as it takes them; calls back after each shot.</summary>
-    protected static List<KeyValuePair<ShootingPlayer, int>> PlayBattle(System.Action afterShot = null, float drag = 0)
+    /// <summary>Plays the battle to its end: my shots dragged by the round's drag (none: at the centre), the AI's as it takes them; calls back after each shot.</summary>
+    protected static List<KeyValuePair<ShootingPlayer, int>> PlayBattle(System.Action afterShot = null, params float[] roundDrags)
     {
         List<KeyValuePair<ShootingPlayer, int>> shots = new List<KeyValuePair<ShootingPlayer, int>>();
         Game.onFired += data => shots.Add(new KeyValuePair<ShootingPlayer, int>(Game.gamingData.currentPlayer, data.ring));
@@ -19,6 +19,7 @@ public abstract class BattleWorld : HubWorld
             int count = shots.Count;
             if (Game.gamingData.currentPlayer == GameController.mPlayer)
             {
+                float drag = roundDrags.Length > 0 ? roundDrags[Game.gamingData.roundCount] : 0;
                 Assert.True(Program.Shoot(new Vector3(drag, 0, 0)));
             }
             Assert.True(Engine.RunUntil(() => shots.Count > count && Player.gamingStatus == ShootingPlayerController.PlayerGamingStatus.Wait));
@@ -105,28 +106,34 @@ public class BattleScreenTests : BattleWorld
 public class BattleLevelTests : BattleWorld
 {
     [Theory]
-    [InlineData(10, 0, true)]
-    [InlineData(0, 300, false)]
-    public void TurnsAlternateAndAfterTwelveShotsTheRoundDecidesTheBattle(int levelID, float drag, bool win)
+    [InlineData(10, new float[] { 0, 0 }, true)]
+    [InlineData(0, new float[] { 300, 300 }, false)]
+    [InlineData(10, new float[] { 0, 300, 300 }, true)]
+    public void TurnsAlternateTwelveShotsARoundAndTheBestOfThreeRoundsDecidesTheBattle(int levelID, float[] roundDrags, bool win)
     {
         PlayerDataManager.inter.winCount = 1;
         Scenes.battleLevel.levelID = levelID;
         PlayLevel(Scenes.battleLevel);
         Assert.Same(GameController.mPlayer, Game.gamingData.currentPlayer);
-        List<KeyValuePair<ShootingPlayer, int>> shots = PlayBattle(null, drag);
-        Assert.Equal(12, shots.Count);
-        Assert.Equal(Enumerable.Range(0, 12).Select(i => i % 2 == 0 ? GameController.mPlayer : GameController.oPlayer), shots.Select(s => s.Key));
-        int mine = shots.Where(s => s.Key == GameController.mPlayer).Sum(s => s.Value);
-        int ai = shots.Where(s => s.Key == GameController.oPlayer).Sum(s => s.Value);
-        Assert.Equal(mine, GameController.mPlayer.GetRoundData(0).score);
-        Assert.Equal(ai, GameController.oPlayer.GetRoundData(0).score);
+        List<KeyValuePair<ShootingPlayer, int>> shots = PlayBattle(null, roundDrags);
+        Assert.Equal(12 * roundDrags.Length, shots.Count);
+        Assert.Equal(Enumerable.Range(0, shots.Count).Select(i => i % 2 == 0 ? GameController.mPlayer : GameController.oPlayer), shots.Select(s => s.Key));
+        for (int round = 0; round < roundDrags.Length; round++)
+        {
+            IEnumerable<KeyValuePair<ShootingPlayer, int>> roundShots = shots.Skip(12 * round).Take(12);
+            int mine = roundShots.Where(s => s.Key == GameController.mPlayer).Sum(s => s.Value);
+            int ai = roundShots.Where(s => s.Key == GameController.oPlayer).Sum(s => s.Value);
+            Assert.Equal(mine, GameController.mPlayer.GetRoundData(round).score);
+            Assert.Equal(ai, GameController.oPlayer.GetRoundData(round).score);
+            Assert.Equal(mine >= ai, GameController.mPlayer.GetRoundWin(round));
+            Assert.Equal(ai >= mine, GameController.oPlayer.GetRoundWin(round));
+        }
         Assert.All(shots.Where(s => s.Key == GameController.oPlayer), s => Assert.Contains(s.Value, new[] { 0, 7, 8, 9, 10 }));
         Assert.Equal(GameController.GameStatus.LevelComplete, Game.gameStatus);
-        Assert.Equal(win, mine >= ai);
-        Assert.Equal(mine >= ai, GameController.mPlayer.GetRoundWin(0));
-        Assert.Equal(ai >= mine, GameController.oPlayer.GetRoundWin(0));
-        Assert.Equal(mine >= ai ? 2 : 0, PlayerDataManager.inter.winCount);
-        Assert.Equal(mine >= ai ? 300 : 0, PlayerDataManager.inter.gold);
+        Assert.Equal(win, GameController.mPlayer.isWin);
+        Assert.Equal(!win, GameController.oPlayer.isWin);
+        Assert.Equal(win ? 2 : 0, PlayerDataManager.inter.winCount);
+        Assert.Equal(win ? 300 : 0, PlayerDataManager.inter.gold);
     }
 
     [Fact]
@@ -172,10 +179,10 @@ public class BattleLevelTests : BattleWorld
         Assert.False(Scenes.completeUI.restartButton.gameObject.activeSelf);
         Assert.False(Scenes.completeUI.nextButton.gameObject.activeSelf);
         Assert.Equal(GameController.oPlayer.playerName, result.oPlayerUI.playerNameText.text);
-        bool m = GameController.mPlayer.GetRoundWin(0), o = GameController.oPlayer.GetRoundWin(0);
-        Assert.Equal((m ? 1 : 0) + ":" + (o ? 1 : 0), result.scoreText.text);
-        Assert.Equal(m && o ? "LEVEL THE SCORE" : m ? "YOU WIN!" : "YOU LOSE!", result.titleText.text);
+        int m = Enumerable.Range(0, 3).Count(GameController.mPlayer.GetRoundWin), o = Enumerable.Range(0, 3).Count(GameController.oPlayer.GetRoundWin);
+        Assert.Equal(m + ":" + o, result.scoreText.text);
+        Assert.Equal(m == o ? "LEVEL THE SCORE" : m > o ? "YOU WIN!" : "YOU LOSE!", result.titleText.text);
         Assert.Equal(m != o, result.flash.activeSelf);
-        if (m != o) Assert.Equal((m ? result.mPlayerUI : result.oPlayerUI).transform.position, result.flash.transform.position);
+        if (m != o) Assert.Equal((m > o ? result.mPlayerUI : result.oPlayerUI).transform.position, result.flash.transform.position);
     }
 }

@@ -133,6 +133,16 @@ public class LevelEndTests : World
         Assert.Equal(100, Game.gamingData.rewardCoin);
         Assert.Equal(300, PlayerDataManager.inter.gold);
         Assert.Equal(30, Level1.bestScore);
+
+        // A replay for fewer stars than saved pays nothing and takes nothing.
+        Click(Scenes.completeUI.restartButton);
+        Engine.Frames(2);
+        for (int i = 0; i < 3; i++) Program.Shoot(new Vector3(i == 0 ? 0 : 150, 0, 0));
+        Assert.True(Engine.RunUntil(Ended, 600));
+        Assert.Equal(1, Game.gamingData.starLevel);
+        Assert.Equal(0, Game.gamingData.rewardCoin);
+        Assert.Equal(300, PlayerDataManager.inter.gold);
+        Assert.Equal(300, PlayerDataManager.inter.exp);
     }
 
     [Fact]
@@ -346,9 +356,9 @@ public class TargetSettingTests : World
         Engine.Frames(10);
         Assert.NotEqual(stopped, moving.position);
 
-        // Hidden, the setting no longer listens to the player.
+        // Destroyed, the setting no longer listens to the player.
         int listeners = Player.onFire.GetInvocationList().Length;
-        Game.targetSetting.gameObject.SetActive(false);
+        Object.DestroyImmediate(Game.targetSetting.gameObject);
         Assert.Equal(listeners - 1, Player.onFire.GetInvocationList().Length);
     }
 

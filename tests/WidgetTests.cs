@@ -122,6 +122,13 @@ public class DrawingTests : World
         }
         Assert.InRange(farthest, 0.05f, 0.35f);
         Assert.Equal(new Vector3(1, 2, 3), shake.transform.position);
+
+        // Shaken again mid-shake, it still comes back to where it rests.
+        shake.ToShake();
+        Engine.Frames(3);
+        shake.ToShake();
+        Engine.Frames(30);
+        Assert.Equal(new Vector3(1, 2, 3), shake.transform.position);
     }
 
     [Fact]
