@@ -10,7 +10,7 @@ public class Cyvotor_ComponentSingletonObject<T> : MonoBehaviour where T : MonoB
 
 	public static T instance 
 	{
-		get {return (T)(object)_instance;}
+		get {return (T)_instance;}
 	}
 
 	public virtual void Awake()

@@ -107,7 +107,7 @@ public class RoundTargetRenderer : MonoBehaviour
 			var thisRingData = shootingTarget.GetRingData(i);
 			if (thisRingData.showRing)
 			{
-				float ds = (float)(shootingTarget.targetRadius * 1) / ringCount;
+				float ds = shootingTarget.targetRadius / ringCount;
 				float downRadius = i * ds;
 				float highRadius = (i + 1) * ds;
 				float r = (highRadius - downRadius) * 0.5f * shootingTarget.fontSize;
@@ -211,7 +211,7 @@ public class RoundTargetRenderer : MonoBehaviour
 	{
 		Vector3 circleCenter = endPoint - startPoint + startPoint;
 		//求出圆心了
-		float angle = 360 * v * t * Mathf.Deg2Rad * 1;
+		float angle = 360 * v * t * Mathf.Deg2Rad;
 		//求出以圆心为原点的直角坐标系中的坐标
 		float x = (circleCenter.x - startPoint.x) * Mathf.Cos(angle) - (circleCenter.y - startPoint.y) * Mathf.Sin(angle) + startPoint.x;
 		float y = (circleCenter.x - startPoint.x) * Mathf.Sin(angle) + (circleCenter.y - startPoint.y) * Mathf.Cos(angle) + startPoint.y;

@@ -26,7 +26,7 @@ public class ShootingGun : ShootingItem
             return null;
 
         //创建子弹
-        GameObject item = Instantiate(bullet.gameObject) as GameObject;
+        GameObject item = Instantiate(bullet.gameObject);
         ShootingBullet createBullet = item.GetComponent<ShootingBullet>();
         createBullet.transform.position = fireData.firePosition;
         createBullet.transform.LookAt(fireData.GetHitPosition(0));

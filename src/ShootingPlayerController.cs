@@ -397,7 +397,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
                     float bulletToPlayer= (tran - transform.position).magnitude;
                     if (mainToPlayer< bulletToPlayer)
                     {
-                        Vector3 toPosition = (transform.position - tran).normalized *1+ tran + Vector3.up * 0.3f + Vector3.left * 0.2f;
+                        Vector3 toPosition = (transform.position - tran).normalized + tran + Vector3.up * 0.3f + Vector3.left * 0.2f;
                         mainCamera.transform.position += (toPosition - mainCamera.transform.position) * Time.deltaTime * 40;
                     }
                     mainCamera.transform.LookAt(tran);
@@ -629,7 +629,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
         float yMax = 20;
         if (Input.GetMouseButton(0) && isRotateView)
         {
-            float percent = 512f / (Screen.width * 1f);
+            float percent = 512f / Screen.width;
             changeValue += (Input.mousePosition - inputMousePosition) * percent * 0.5f;
             inputMousePosition = Input.mousePosition;
             rotateViewX += changeValue.x * Time.deltaTime * 0.3f;

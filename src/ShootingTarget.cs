@@ -165,7 +165,7 @@ public class ShootingTarget : MonoBehaviour
         //处理弹孔
         if (bulletHoles != null)
         {
-            GameObject bulletHole = Instantiate(bulletHoles) as GameObject;
+            GameObject bulletHole = Instantiate(bulletHoles);
             bulletHole.transform.position = hitPosition + new Vector3(0, 0, -0.002f);
             bulletHole.transform.localScale = Vector3.one;
             bulletHole.transform.parent = transform;
@@ -184,7 +184,7 @@ public class ShootingTarget : MonoBehaviour
         //击中特效
         if (m_hitEffect != null)
         {
-            GameObject effect = Instantiate(m_hitEffect) as GameObject;
+            GameObject effect = Instantiate(m_hitEffect);
             effect.transform.position = hitPosition;
             Destroy(effect, 1.3f);
         }

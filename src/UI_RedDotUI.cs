@@ -86,7 +86,7 @@ public class UI_RedDotUI : MonoBehaviour
     {
         if (changeStatus == ShootingPlayerController.PlayerGamingStatus.Aim)
         {
-            if ((object)Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.currentPlayer != (object)GameController.oPlayer || GameController.oPlayer == null)
+            if (Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.currentPlayer != GameController.oPlayer || GameController.oPlayer == null)
             {
                 ui.SetActive(true);
             }

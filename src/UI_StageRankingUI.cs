@@ -49,7 +49,7 @@ public class UI_StageRankingUI : MonoBehaviour
             // later calls.
             if (i >= itemUIs.Count)
             {
-                GameObject itemUIGo = GameObject.Instantiate(itemUI.gameObject, itemRoot) as GameObject;
+                GameObject itemUIGo = GameObject.Instantiate(itemUI.gameObject, itemRoot);
                 UI_StageRanking_ItemUI newItemUI = itemUIGo.GetComponent<UI_StageRanking_ItemUI>();
                 itemUIs.Add(newItemUI);
             }

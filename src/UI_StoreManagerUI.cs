@@ -25,7 +25,7 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
         for (int i = 0; i < itemManager.coinDatas.itemCount; i++)
         {
             StoreItemData data = itemManager.coinDatas.GetItemData(i);
-            GameObject itemUIGo = GameObject.Instantiate(itemUI.gameObject, coinUIRoot) as GameObject;
+            GameObject itemUIGo = GameObject.Instantiate(itemUI.gameObject, coinUIRoot);
             UI_Store_ItemUI newItemUI = itemUIGo.GetComponent<UI_Store_ItemUI>();
             newItemUI.SetData(data);
             newItemUI.SetNewListener(ItemUI_OnClick);
@@ -34,7 +34,7 @@ public class UI_StoreManagerUI : Cyvotor_ComponentSingletonObject<UI_StoreManage
         for (int i = 0; i < itemManager.gameBoosterDatas.itemCount; i++)
         {
             StoreItemData data = itemManager.gameBoosterDatas.GetItemData(i);
-            GameObject itemUIGo = GameObject.Instantiate(itemUI.gameObject, boosterUIRoot) as GameObject;
+            GameObject itemUIGo = GameObject.Instantiate(itemUI.gameObject, boosterUIRoot);
             UI_Store_ItemUI newItemUI = itemUIGo.GetComponent<UI_Store_ItemUI>();
             newItemUI.SetData(data);
             newItemUI.SetNewListener(ItemUI_OnClick);
