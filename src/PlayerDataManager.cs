@@ -375,9 +375,7 @@ public class PlayerDataManager : MonoBehaviour
 
     protected void SetValidate(ref int currentValue, int newValue)
     {
-        int value = newValue;
-        value = value < 0 ? 0 : value;
-        currentValue = value;
+        currentValue = newValue < 0 ? 0 : newValue;
         Save();
     }
 

@@ -145,8 +145,7 @@ public class ShootingTarget : MonoBehaviour
             {
                 float posDistance = Random.Range(ringRadius * i, ringRadius * i + ringRadius);
                 Vector3 posOffset = new Vector3(Random.Range(-1f, 1f), Random.Range(-1f, 1f), 0);
-                Vector3 exceptPos = transform.position + (posOffset.normalized * posDistance);
-                return exceptPos;
+                return transform.position + (posOffset.normalized * posDistance);
             }
         }
         return Vector3.zero;

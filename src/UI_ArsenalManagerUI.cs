@@ -265,10 +265,8 @@ public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalMa
         propertyValueText.text = "+"+newProperty.value.ToString()+"% in game!";
         if(curShowModel!=null)
         {
-            var tran = curShowModel.transform;
-            var v = Vector3.zero;
-            curShowModel.transform.localEulerAngles = v;
-            tran.localPosition = v;
+            curShowModel.transform.localEulerAngles = Vector3.zero;
+            curShowModel.transform.localPosition = Vector3.zero;
         }
         ShowCurrentButton();
     }
