@@ -315,7 +315,7 @@ public class PlayerDataManager : MonoBehaviour
     public void GetDiamondForVideo()
     {
         playerNewDayData.videoGetDiamond += 1;
-        _diamond += 1;
+        _diamond += GetVideoDiamondQuota;
         Save();
     }
 
@@ -325,7 +325,7 @@ public class PlayerDataManager : MonoBehaviour
     public void GetEnergyForVideo()
     {
         playerNewDayData.videoGetEnergy += 1;
-        _energy += 1;
+        _energy += GetVideoEnergyQuota;
         Save();
     }
 

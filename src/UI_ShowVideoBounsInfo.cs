@@ -29,23 +29,23 @@ public class UI_ShowVideoBounsInfo : MonoBehaviour
         switch (showType)
         {
             case ShowType.Gold:
-                leftCount = 10 - PlayerDataManager.inter.playerNewDayData.videoGetGold;
-                getCount = 100;
+                leftCount = PlayerDataManager.maxVideoGetGoldCount - PlayerDataManager.inter.playerNewDayData.videoGetGold;
+                getCount = PlayerDataManager.GetVideoGoldQuota;
                 break;
 
             case ShowType.Diamond:
-                leftCount = 10 - PlayerDataManager.inter.playerNewDayData.videoGetDiamond;
-                getCount = 1;
+                leftCount = PlayerDataManager.maxVideoGetDiamondCount - PlayerDataManager.inter.playerNewDayData.videoGetDiamond;
+                getCount = PlayerDataManager.GetVideoDiamondQuota;
                 break;
 
             case ShowType.Moves:
-                leftCount = 10 - PlayerDataManager.inter.playerNewDayData.videoGetMoves;
-                getCount = 1;
+                leftCount = PlayerDataManager.maxVideoGetMovesCount - PlayerDataManager.inter.playerNewDayData.videoGetMoves;
+                getCount = PlayerDataManager.GetVideoMovesQuota;
                 break;
 
             case ShowType.Energy:
-                leftCount = 10 - PlayerDataManager.inter.playerNewDayData.videoGetEnergy;
-                getCount = 1;
+                leftCount = PlayerDataManager.maxVideoGetEnergyCount - PlayerDataManager.inter.playerNewDayData.videoGetEnergy;
+                getCount = PlayerDataManager.GetVideoEnergyQuota;
                 break;
         }
 
