@@ -7,9 +7,9 @@ public class BattleStageManager : MonoBehaviour
     [SerializeField, HideInInspector]
     private List<BattleStage> m_battleStages = new List<BattleStage>();
 
-    public BattleStage.Stage GetStage(int winCount, ref int startCount)
+    public BattleStage.Stage GetStage(int winCount, ref int starCount)
     {
-        int starts = 0;
+        int stars = 0;
         winCount = winCount < 0 ? 0 : winCount;
         for (int i = 0; i < m_battleStages.Count; i++)
         {
@@ -17,22 +17,22 @@ public class BattleStageManager : MonoBehaviour
             {
                 var stage = m_battleStages[i].GetStage(s);
 
-                if (winCount >= starts && winCount < starts + stage.starCount)
+                if (winCount >= stars && winCount < stars + stage.starCount)
                 {
-                    startCount = winCount - starts;
-                    startCount = startCount + 1;
+                    starCount = winCount - stars;
+                    starCount = starCount + 1;
 
                     return stage;
                 }
                 else if (i == m_battleStages.Count - 1 && s == m_battleStages[i].stageCount - 1)
                 {
-                    startCount = winCount - starts;
-                    startCount = startCount + 1;
+                    starCount = winCount - stars;
+                    starCount = starCount + 1;
 
                     return stage;
                 }
 
-                starts += stage.starCount;
+                stars += stage.starCount;
             }
         }
         return null;

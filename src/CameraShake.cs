@@ -45,9 +45,9 @@ public class CameraShake : MonoBehaviour
     private int curShakeCount;
     void SetShakePosition()
     {
-        float offestValue = Random.Range(min, max);
+        float offsetValue = Random.Range(min, max);
         fromPosition = transform.position;
-        toPosition = new Vector3(startPosition.x + Random.Range(-offestValue, offestValue), startPosition.y + Random.Range(-offestValue, offestValue), startPosition.z + Random.Range(-offestValue, offestValue));
+        toPosition = new Vector3(startPosition.x + Random.Range(-offsetValue, offsetValue), startPosition.y + Random.Range(-offsetValue, offsetValue), startPosition.z + Random.Range(-offsetValue, offsetValue));
         time = Time.time;
         if (curShakeCount >= shakeCount - 1)
         {

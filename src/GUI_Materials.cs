@@ -26,7 +26,7 @@ public class GUI_Materials : MonoBehaviour
 			// Texts and shadows share one list; each entry fills only graphic or shadow, so the
 			// later loops check both.
 			colorInfos.Add(colorInfo);
-			colorInfo.defulColor = texts[i].color;
+			colorInfo.defaultColor = texts[i].color;
 			colorInfo.graphic = texts[i];
 		}
 
@@ -34,13 +34,13 @@ public class GUI_Materials : MonoBehaviour
 		{
 			ColorInfo colorInfo = new ColorInfo();
 			colorInfos.Add(colorInfo);
-			colorInfo.defulColor = shadows[i].effectColor;
+			colorInfo.defaultColor = shadows[i].effectColor;
 			colorInfo.shadow = shadows[i];
 		}
 
-		if(buttonDefulMaterial == null)
+		if(buttonDefaultMaterial == null)
 		{
-			buttonDefulMaterial = (Material)Resources.Load ("Cyvotor_ButtonDefulMaterial",typeof(Material));
+			buttonDefaultMaterial = (Material)Resources.Load ("Cyvotor_ButtonDefulMaterial",typeof(Material));
 		}
 
 		if(buttonGrayMaterial == null)
@@ -68,7 +68,7 @@ public class GUI_Materials : MonoBehaviour
 			if(colorInfos[i].graphic!=null)
 			{
 				// Text goes white and shadows half-transparent black; the originals stay in
-				// defulColor for CancelGrayShader.
+				// defaultColor for CancelGrayShader.
 				colorInfos[i].graphic.color = Color.white;
 			}
 			if(colorInfos[i].shadow!=null)
@@ -87,17 +87,17 @@ public class GUI_Materials : MonoBehaviour
 		}
 		for(int i = 0;i<images.Length;i++)
 		{
-			images[i].material = buttonDefulMaterial;
+			images[i].material = buttonDefaultMaterial;
 		}
 		for(int i = 0;i<colorInfos.Count;i++)
 		{
 			if(colorInfos[i].graphic!=null)
 			{
-				colorInfos[i].graphic.color = colorInfos[i].defulColor;
+				colorInfos[i].graphic.color = colorInfos[i].defaultColor;
 			}
 			if(colorInfos[i].shadow!=null)
 			{
-				colorInfos[i].shadow.effectColor = colorInfos[i].defulColor;
+				colorInfos[i].shadow.effectColor = colorInfos[i].defaultColor;
 			}
 		}
 		isGray = false;
@@ -105,7 +105,7 @@ public class GUI_Materials : MonoBehaviour
 
 	bool isGray = false;
 	Image[] images;
-	Material buttonDefulMaterial;
+	Material buttonDefaultMaterial;
 	Material buttonGrayMaterial;
 	List<ColorInfo> colorInfos = new List<ColorInfo>();
 
@@ -114,7 +114,7 @@ public class GUI_Materials : MonoBehaviour
 
 	public class ColorInfo
 	{
-		public Color defulColor;
+		public Color defaultColor;
 		public Graphic graphic;
 		public Shadow shadow;
 	}

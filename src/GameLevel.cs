@@ -131,12 +131,12 @@ public class GameLevel : MonoBehaviour
     /// Cached star count. It is zero until GetStar reads it, and only SetStar raises it.
     /// </summary>
     [HideInInspector]
-    private int getStarCount = 0;
+    private int m_starCount = 0;
 
     //Star count got in this level
     public int starCount
     {
-        get { return getStarCount; }
+        get { return m_starCount; }
     }
 
     //Each level need to defeat this level to unlock
@@ -366,18 +366,18 @@ public class GameLevel : MonoBehaviour
     {
         // For a manager named Levels, group 1 and position 2, the key is
         // "LevelsStarCount:GroupID1LevelID2". A missing key reads as 0.
-        getStarCount = PlayerPrefs.GetInt(m_levelManager.name + "StarCount:" + "GroupID" + myGroupID + "LevelID" + levelInGroupID); //Get Star
-        return getStarCount;
+        m_starCount = PlayerPrefs.GetInt(m_levelManager.name + "StarCount:" + "GroupID" + myGroupID + "LevelID" + levelInGroupID); //Get Star
+        return m_starCount;
     }
     
     //Set and Save Star to PlayerPrefs
     public void SetStar(int starC)
     {
         // Saves only a higher count, so replaying a level for fewer stars keeps the best result.
-        if (starC > getStarCount)
+        if (starC > m_starCount)
         {
             PlayerPrefs.SetInt(m_levelManager.name + "StarCount:" + "GroupID" + myGroupID + "LevelID" + levelInGroupID, starC); //Save Star
-            getStarCount = starC;
+            m_starCount = starC;
         }
     }
 

@@ -59,10 +59,10 @@ public class GameLevelManager : MonoBehaviour
     /// <summary>
     /// An index at or past groupCount gives null.
     /// </summary>
-    public GameLevelGroup GetGroup(int inex)
+    public GameLevelGroup GetGroup(int index)
     {
-        if (inex < groupCount)
-            return m_groups[inex];
+        if (index < groupCount)
+            return m_groups[index];
 
         return null;
     }

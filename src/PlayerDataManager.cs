@@ -221,13 +221,13 @@ public class PlayerDataManager : MonoBehaviour
             {
                 int needExp = 300 + levelData[0] * levelData[0] * 50;
 
-                int num = exp - needExp;
-                if (num < 0)
+                int restExp = exp - needExp;
+                if (restExp < 0)
                 {
                     levelData[2] = needExp - exp + levelData[1];
                     break;
                 }
-                levelData[1] = num;
+                levelData[1] = restExp;
                 levelData[0]++;
 
                 if (levelData[0] >= 29) break;

@@ -349,7 +349,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
                         {
                             SetGamingStatus(PlayerGamingStatus.Fire);
                         }
-                        m_fireData = GetFrieData();
+                        m_fireData = GetFireData();
                     }
                     else
                     {
@@ -453,7 +453,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
 
     private void Fire()
     {
-        m_fireData = GetFrieData();
+        m_fireData = GetFireData();
         currentFireBullet = m_gunController.Fire(fireData);
         isRotateView = false;
         if (onFire != null)
@@ -462,7 +462,7 @@ public class ShootingPlayerController : Cyvotor_ComponentSingletonObject<Shootin
         }
     }
 
-    private FireData GetFrieData()
+    private FireData GetFireData()
     {
         m_fireData = new FireData();
         fireData.firePlayer = this;

@@ -22,9 +22,9 @@ public class ShootingTargetSetting : MonoBehaviour {
     {
         get
         {
-            if(tweenRuntings.Count > 0)
+            if(tweenRuntimes.Count > 0)
             {
-                return tweenRuntings[0].transform;
+                return tweenRuntimes[0].transform;
             }
             return null;
         }
@@ -33,7 +33,7 @@ public class ShootingTargetSetting : MonoBehaviour {
     /// <summary>
     /// 动画组建列表
     /// </summary>
-    private List<Cyvotor_TweenRuntime> tweenRuntings = new List<Cyvotor_TweenRuntime>();
+    private List<Cyvotor_TweenRuntime> tweenRuntimes = new List<Cyvotor_TweenRuntime>();
 
 
     private List<GameObject> hideTarget = new List<GameObject>();
@@ -41,7 +41,7 @@ public class ShootingTargetSetting : MonoBehaviour {
     // Use this for initialization
     void Start () {
         
-        tweenRuntings.AddRange(GetComponentsInChildren<Cyvotor_TweenRuntime>());
+        tweenRuntimes.AddRange(GetComponentsInChildren<Cyvotor_TweenRuntime>());
 
         //根据目标初始化目标
         switch (type)
@@ -102,11 +102,11 @@ public class ShootingTargetSetting : MonoBehaviour {
 
         Vector3 pos = new Vector3(UnityEngine.Random.Range(-3f, 3f), 20, UnityEngine.Random.Range(transform.position.z - 2, transform.position.z + 2));
         go.transform.position = pos;
-        Cyvotor_PositionTween jpt = go.GetComponent<Cyvotor_PositionTween>();
-        jpt.fromVector = pos;
-        jpt.toVector = new Vector3(pos.x, -1, pos.z);
-        jpt.animationTime = moveTime;
-        jpt.Play();
+        Cyvotor_PositionTween positionTween = go.GetComponent<Cyvotor_PositionTween>();
+        positionTween.fromVector = pos;
+        positionTween.toVector = new Vector3(pos.x, -1, pos.z);
+        positionTween.animationTime = moveTime;
+        positionTween.Play();
 
         return go;
     }
@@ -124,8 +124,8 @@ public class ShootingTargetSetting : MonoBehaviour {
         if(go == null)
         {
             go = Instantiate(spawnTarget[UnityEngine.Random.Range(0, spawnTarget.Length)], null);
-            Cyvotor_PositionTween jpt = go.AddComponent<Cyvotor_PositionTween>();
-            jpt.onFinishing += OnFinishing;
+            Cyvotor_PositionTween positionTween = go.AddComponent<Cyvotor_PositionTween>();
+            positionTween.onFinishing += OnFinishing;
         }
         
         return go;
@@ -133,7 +133,7 @@ public class ShootingTargetSetting : MonoBehaviour {
     //暂停移动
     public void Stop()
     {
-        foreach (Cyvotor_TweenRuntime tweenRuntime in tweenRuntings)
+        foreach (Cyvotor_TweenRuntime tweenRuntime in tweenRuntimes)
         {
             tweenRuntime.enabled = false;
         }
@@ -142,9 +142,9 @@ public class ShootingTargetSetting : MonoBehaviour {
     //播放移动
     public void Play()
     {
-        if(tweenRuntings != null)
+        if(tweenRuntimes != null)
         {
-            foreach (Cyvotor_TweenRuntime tweenRuntime in tweenRuntings)
+            foreach (Cyvotor_TweenRuntime tweenRuntime in tweenRuntimes)
             {
                 tweenRuntime.enabled = true;
             }

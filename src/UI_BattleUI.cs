@@ -29,12 +29,12 @@ public class UI_BattleUI : Cyvotor_ComponentSingletonObject<UI_BattleUI>
     public GameObject star;
     public Transform starRoot;
     private float matchTime;
-    private float statusChangeTiemNote;
+    private float statusChangeTimeNote;
     private List<GameObject> stars = new List<GameObject>();
     private float waitMatchTime = 1f;
     private void SetStatus(BattleStatus setStatus)
     {
-        statusChangeTiemNote = Time.time;
+        statusChangeTimeNote = Time.time;
 
         switch (setStatus)
         {
@@ -133,15 +133,15 @@ public class UI_BattleUI : Cyvotor_ComponentSingletonObject<UI_BattleUI>
                 SetStatus(BattleStatus.MatchPlayer);
                 break;
             case BattleStatus.MatchPlayer:
-                matchTime = Time.time - statusChangeTiemNote;
-                if (Time.time - statusChangeTiemNote >= waitMatchTime)
+                matchTime = Time.time - statusChangeTimeNote;
+                if (Time.time - statusChangeTimeNote >= waitMatchTime)
                 {
                     SetStatus(BattleStatus.Matched);
                 }
                 matchUI.SetMatchTime((int)matchTime);
                 break;
             case BattleStatus.Matched:
-                if (Time.time - statusChangeTiemNote >= 1f)
+                if (Time.time - statusChangeTimeNote >= 1f)
                 {
                     SetStatus(BattleStatus.InitData);
                 }

@@ -50,7 +50,7 @@ public class UI_ButtonTabGroup : LayoutGroup
         base.Start();
         for (int i = 0; i < buttons.Length; i++)
         {
-            buttons[i].SetNewListener(button_Onlick);
+            buttons[i].SetNewListener(button_OnClick);
         }
 
         
@@ -91,7 +91,7 @@ public class UI_ButtonTabGroup : LayoutGroup
         }
 
     }
-    private void button_Onlick(GameObject go)
+    private void button_OnClick(GameObject go)
     {
         ShowUI(go.GetComponent<UI_ButtonTab>().uiType);
     }

@@ -131,13 +131,13 @@ public class UI_GameUI : Cyvotor_ComponentSingletonObject<UI_GameUI>
         Cyvotor_ComponentSingletonObject<UI_PauseUI>.instance.Show();
     }
 
-    private void OnWindUpdate(Vector3 dir, float inten)
+    private void OnWindUpdate(Vector3 dir, float intensity)
     {
-        float angud = Vector3.Angle(Vector3.up, dir);
-        angud = dir.x > 0 ? -angud : angud;
-        arrowIcon.transform.localEulerAngles = new Vector3(0f, 0f, angud);
+        float angle = Vector3.Angle(Vector3.up, dir);
+        angle = dir.x > 0 ? -angle : angle;
+        arrowIcon.transform.localEulerAngles = new Vector3(0f, 0f, angle);
 
-        windText.text = "Wind:" + inten.ToString("0.00");
+        windText.text = "Wind:" + intensity.ToString("0.00");
         windUI.SetActive(true);
         windUI.GetComponent<Cyvotor_TweenRuntime>().Play();        
     }

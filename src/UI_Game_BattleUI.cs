@@ -18,7 +18,7 @@ public class UI_Game_BattleUI : MonoBehaviour
         }
 
         Cyvotor_ComponentSingletonObject<GameController>.instance.onBattleRoundUpdate += OnRoundUpdate;
-        Cyvotor_ComponentSingletonObject<GameController>.instance.onPlayerChange += OnPlayerChanger;
+        Cyvotor_ComponentSingletonObject<GameController>.instance.onPlayerChange += OnPlayerChange;
 
         if( GameController.mPlayer != null)
         {
@@ -89,7 +89,7 @@ public class UI_Game_BattleUI : MonoBehaviour
         }
     }
 
-    void OnPlayerChanger(ShootingPlayer changePlayer)
+    void OnPlayerChange(ShootingPlayer changePlayer)
     {
         if( changePlayer == GameController.mPlayer)
         {
