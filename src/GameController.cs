@@ -254,7 +254,7 @@ public class GameController : Cyvotor_ComponentSingletonObject<GameController>
 					score = gamingData.gameScore;
 					break;
 				case ShootingGameGoalType.Kill:
-					score = gamingData.curKillCout;
+					score = gamingData.curKillCount;
 					break;
 				}
 				if (score >= gameLevel.GetStarScore (3)) {

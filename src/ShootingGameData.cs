@@ -178,7 +178,7 @@ public class GamingData
 
     private GamingKillGoalData killGoalData = new GamingKillGoalData(); //Kill Goal Data
 
-    public int curKillCout
+    public int curKillCount
     {
         get
         {

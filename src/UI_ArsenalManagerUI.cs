@@ -277,7 +277,7 @@ public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalMa
         {
             buyButton.gameObject.SetActive(false);
             chooseButton.gameObject.SetActive(true);
-            if (IsEauipped(curShowItem))
+            if (IsEquipped(curShowItem))
             {
                 chooseButton.SetText("Eauipped");
             }
@@ -389,7 +389,7 @@ public class UI_ArsenalManagerUI : Cyvotor_ComponentSingletonObject<UI_ArsenalMa
         }
     }
 
-    public bool IsEauipped(ItemData thisData)
+    public bool IsEquipped(ItemData thisData)
     {
         if(GameController.gunPrefab!=null && GameController.gunPrefab.gameObject == thisData.itemPrefab.gameObject)
         {

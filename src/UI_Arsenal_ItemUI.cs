@@ -18,7 +18,7 @@ public class UI_Arsenal_ItemUI : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        if(Cyvotor_ComponentSingletonObject<UI_ArsenalManagerUI>.instance.IsEauipped(m_itemData))
+        if(Cyvotor_ComponentSingletonObject<UI_ArsenalManagerUI>.instance.IsEquipped(m_itemData))
         {
             unlockUI.SetActive(true);
             statusText.text = "Eauipped";

@@ -14,7 +14,7 @@ public class UI_Hunt_LevelUI : MonoBehaviour
     public GameObject lockUI;
 
     private GUI_Materials m_guiMaterials;
-    public GUI_Materials gUI_Materials
+    public GUI_Materials guiMaterials
     {
         get
         {
@@ -76,14 +76,14 @@ public class UI_Hunt_LevelUI : MonoBehaviour
             unlockUI.SetActive(true);
             lockUI.SetActive(false);
 
-            gUI_Materials.CancelGrayShader();
+            guiMaterials.CancelGrayShader();
         }
         else
         {
             unlockUI.SetActive(false);
             lockUI.SetActive(true);
 
-            gUI_Materials.SetGrayShader();
+            guiMaterials.SetGrayShader();
         }
     }
 }

@@ -67,7 +67,7 @@ public class UI_LevelCompleteUI : Cyvotor_ComponentSingletonObject<UI_LevelCompl
             case ShootingGameGoalType.Kill:
                 nextButton.gameObject.SetActive(false);
                 scoreText.text = "Kill:" +
-                    Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.curKillCout + "/" +
+                    Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.curKillCount + "/" +
                     Cyvotor_ComponentSingletonObject<GameController>.instance.gamingData.maxKillCount;
                 break;
         }      

@@ -92,7 +92,7 @@ public class UI_ShowGameInfo : MonoBehaviour
                     prefix += " ";
                 }
 
-                text.text = prefix+ "Kill:" + GameController.instance.gamingData.curKillCout + "/" + GameController.instance.gamingData.maxKillCount;
+                text.text = prefix+ "Kill:" + GameController.instance.gamingData.curKillCount + "/" + GameController.instance.gamingData.maxKillCount;
                 break;
 
             case InfoType.RewardExp:
