@@ -187,7 +187,7 @@ public class GameLevel : MonoBehaviour
     //The time limit IF YOU WANT TO. The goal type should be score and the limit type will be limited
     [SerializeField]
     [HideInInspector]
-    private int m_timeLimit = 60;             //The time limit IF YOU WANT TO. The goal type should be score and the limit type will be limited
+    private int m_timeLimit = 60;
 
     public int timeLimit
     {
@@ -198,7 +198,7 @@ public class GameLevel : MonoBehaviour
     [SerializeField]
     [Range(20, 130)]
     [HideInInspector]
-    private int m_targetDistance = 20;       //The target distance in this level
+    private int m_targetDistance = 20;
 
     public int targetDistance
     {
